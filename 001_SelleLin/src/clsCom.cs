@@ -549,7 +549,7 @@ namespace SelleLin
                     }
                     else
                     {
-                        ftstatus = ftdi.Write(data[offSet..], bytesToSend, ref bw);
+                        ftstatus = ftdi.Write(data.Skip(offSet).ToArray(), bytesToSend, ref bw);
                     }
                     if (ftstatus != FTDI.FT_STATUS.FT_OK) { return 1; }
                     if (bw < bytesToSend) { return 1; }
