@@ -108,6 +108,27 @@ namespace SelleLin
         }
         #endregion
 
+        #region ########-calibration distances-########
+        /// <summary>
+        /// The calibration distances: nearCnt points from the no-contact minimum (0.5 mI) up to near,
+        /// then farCnt points after near up to far, all in near's unit and ascending. A far range
+        /// that does not lie beyond near adds nothing; an empty list means near or nearCnt is
+        /// unusable. Example: near 10 mm with 3 points, far 20 mm with 2 points gives 0.0127, 5.00635,
+        /// 10, 15, 20 mm.
+        /// </summary>
+        public static List<clsUOM.DistUOM> calArrayUOM(clsUOM.DistUOM near, int nearCnt, clsUOM.DistUOM far, int farCnt)
+        {
+            List<clsUOM.DistUOM> lst = new List<clsUOM.DistUOM>();
+            clsUOM.DistUOM min = new clsUOM.DistUOM(0.5, clsUOM.E_UOM.mI).SetUOM(near.UOM);
+            if (nearCnt < 2 || double.IsNaN(near.Scalar) || near <= min) { return lst; }
+            for (int i = 0; i < nearCnt; i++) { lst.Add(min + (near - min) * ((double)i / (nearCnt - 1))); }
+            if (farCnt < 1 || double.IsNaN(far.Scalar) || far <= near) { return lst; }
+            clsUOM.DistUOM farIn = new clsUOM.DistUOM(far).SetUOM(near.UOM);
+            for (int i = 1; i <= farCnt; i++) { lst.Add(near + (farIn - near) * ((double)i / farCnt)); }
+            return lst;
+        }
+        #endregion
+
         #region ########-controls-########
         /// <summary>
         /// Searches container and the containers inside it for the first control whose Name starts

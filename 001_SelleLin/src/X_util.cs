@@ -2,7 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Channels;
+using System.Text.RegularExpressions;
 using System.Threading.Tasks;
+using System.Windows.Forms;
 
 namespace SelleLin
 {
@@ -60,6 +62,37 @@ namespace SelleLin
         {
             if (l == null || i < 0 || i >= l.Count) { return def; }
             return l[i];
+        }
+        #endregion
+
+        #region ########-text boxes-########
+        /// <summary>
+        /// The box's whole number; def, after showing errMsg when one is given, when it is not one.
+        /// </summary>
+        public static int X_toInt(this TextBox t, string errMsg = "", int def = 0)
+        {
+            if (int.TryParse(t.Text.Trim(), out int val)) { return val; }
+            if (errMsg != "") { MessageBox.Show(errMsg); }
+            return def;
+        }
+
+        public static double X_toDbl(this TextBox t, string errMsg = "", double def = 0)
+        {
+            if (double.TryParse(t.Text.Trim(), out double val)) { return val; }
+            if (errMsg != "") { MessageBox.Show(errMsg); }
+            return def;
+        }
+
+        /// <summary>
+        /// The box's distance such as "500 mI"; text without a unit is in the unit chosen in cmbUOM,
+        /// or in _uom without a combo. Text without a number gives 0 after showing errMsg when one is
+        /// given.
+        /// </summary>
+        public static clsUOM.DistUOM X_to_dUOM(this TextBox t, string errMsg = "", ComboBox? cmbUOM = null, clsUOM.E_UOM _uom = clsUOM.E_UOM.mm)
+        {
+            clsUOM.E_UOM uom = cmbUOM != null ? clsUOM.cmbRead(cmbUOM, _uom) : _uom;
+            if (!double.TryParse(Regex.Replace(t.Text, @"[^0-9.,]", ""), out _) && errMsg != "") { MessageBox.Show(errMsg); }
+            return clsUOM.DistUOMstr(t.Text, uom);
         }
         #endregion
 

@@ -1,4 +1,3 @@
-using Base;
 using System;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
@@ -23,11 +22,11 @@ namespace SelleLin {
       }
       // Cancel stops the Wi-Fi loop before the controls are reset; the state then returns to None
       // so a later connect can start a new loop.
-      clsCom.WifiLoopState = Util.E_loopState.Cancel;
+      clsCom.WifiLoopState = Util.E_loopState.off;
       X_tagLbl.X_Reset(lblPCrssi);
       X_tagBtn.X_Reset(ctx.btn);
       WiFiConnected = false;
-      clsCom.WifiLoopState = Util.E_loopState.None;
+      clsCom.WifiLoopState = Util.E_loopState.off;
       return rtn;
     }
 
@@ -44,8 +43,8 @@ namespace SelleLin {
       if (msg != "") {
         MessageBox.Show(msg);
       }
-      await clsDMS.SyncA(dmsA, clsDMS.E_SyncFunc.Stop);
-      await clsDMS.SyncA(dmsA, clsDMS.E_SyncFunc.Flush);
+      await clsDMS.SyncA(dmsA, clsDMS.E_SyncFunc.stop);
+      await clsDMS.SyncA(dmsA, clsDMS.E_SyncFunc.ping);
       foreach (var dms in dmsA) {
         dms?.Com?.Close();
       }
@@ -76,8 +75,8 @@ namespace SelleLin {
       }
       // Every sensor is stopped before the flush so nothing new arrives while the buffers empty,
       // and links close only after both steps finish.
-      await clsDMS.SyncA(dmsA, clsDMS.E_SyncFunc.Stop);
-      await clsDMS.SyncA(dmsA, clsDMS.E_SyncFunc.Flush);
+      await clsDMS.SyncA(dmsA, clsDMS.E_SyncFunc.stop);
+      await clsDMS.SyncA(dmsA, clsDMS.E_SyncFunc.ping);
       foreach (var dms in dmsA) {
         dms?.Com?.Close();
       }

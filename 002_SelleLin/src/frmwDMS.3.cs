@@ -12,6 +12,7 @@ namespace SelleLin
             for (int i = 1; i < btnMainA.Length; i++) { btnMainA[i].Enabled = true; }//All pages
 
             int iMain = 0;
+            Task<int> an(string msg = "", int rtn = -1) => btnAdmin_AllBurnIn_Stop_Handler(btn, msg, rtn);
 
             X_tagBtn.X_BackColor(btn, Util.Colors.Green);
             int lastRow = -1;
@@ -34,7 +35,7 @@ namespace SelleLin
                 clsDMS.SyncRtn[] syncRtn;
                 // Each pass pulls the latest state from every sensor; a sync that reports reloaded
                 // calibrations clears lastPage so the open page runs its Init again below.
-                syncRtn = await clsDMS.SyncA(dmsA, clsDMS.E_SyncFunc.qTlastTryDequeueAll);
+                syncRtn = await clsDMS.SyncA(dmsA, clsDMS.E_SyncFunc.sync);
                 foreach (clsDMS.SyncRtn sr in syncRtn)
                 {
                     if (sr != null && sr.CalsReloaded) lastPage = null; //CalsReloated; force update
@@ -60,7 +61,7 @@ namespace SelleLin
                         // Only IPv4 UDP links report Online; a sensor on any other link type
                         // always counts as connected. One connected sensor is enough to keep
                         // running.
-                        if ((dmsA[i].Com.Connect.comType != ComUtil.eComTypes.IPv4UDP) || dmsA[i].Com.Connect.IPdata.Online) bConnectedA = true;
+                        if ((dmsA[i].Com.Connect.comType != ComUtil.eComTypes.WIFI) || dmsA[i].Com.Connect.IPdata.Online) bConnectedA = true;
                     }  
                     
                 }
@@ -265,7 +266,7 @@ namespace SelleLin
                                 {
                                     // X is angleX and Y is tareN in kg, drawn on a fixed 0 to 360
                                     // by -10 to 10 grid with 45-degree steps.
-                                    foreach (clsT t in dmsA[i].lstThistory) G_serRx[i]?.Points?.AddXY(t.angleX, t.tareN.ToDbl(clsUOM.E_UOM.kg));
+                                    foreach (clsT t in dmsA[i].lstThistory) G_serRx[i]?.Points?.AddXY(t.angleX, t.tareN.ToDbl(clsUOM.E_UOM.mm));
                                 }
                             }
                         }

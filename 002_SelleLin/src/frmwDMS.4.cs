@@ -4,13 +4,10 @@ using System.Runtime;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 
-using Util;
-using ComUtil;
-using Base;
 
 using static SelleLin.clsDMS;
-using static clsUOM;
-using static Util.Util;
+using static SelleLin.clsUOM;
+using static SelleLin.Util;
 
 namespace SelleLin
 {
@@ -26,13 +23,15 @@ namespace SelleLin
 
             // Serials can only be matched to IP addresses while the WiFi scan loop is running, so
             // connecting is refused otherwise.
-            if ( clsCom.WifiLoopState != E_loopState.running )                      { return await ap("WiFi Scan not running",  -1); }
+            if ( clsCom.WifiLoopState != E_loopState.run )                      { return await ap("WiFi Scan not running",  -1); }
+
+            Task<int> ap(string msg = "", int rtn = -1) => btnAdmin_AllBurnIn_Start_Handler(btn, msg, rtn);
 
             TextBox[]     textA = {txtWifi_SnR1,txtWifi_SnR2,txtWifi_SnR3,txtWifi_SnR4};
 
             dmsA = new  clsDMS[4];  
 
-            for (int i=0; i<dmsA.Length; i++) { clsComConnect  dmsCom = new ();  dmsCom.comType = ComUtil.eComTypes.WiFi;
+            for (int i=0; i<dmsA.Length; i++) { clsComConnect  dmsCom = new ();  dmsCom.comType = ComUtil.eComTypes.WIFI;
 
                                                dmsCom.IPdata = clsCom.SerialToIPdata(textA[i].X_toInt()); 
              
@@ -49,11 +48,11 @@ namespace SelleLin
 
             //-------------------------------------------
 
-            clsDMS.SyncRtn[]  A =  await  SyncA(dmsA,  E_SyncFunc.CmdAllTest);
+            clsDMS.SyncRtn[]  A =  await  SyncA(dmsA,  E_SyncFunc.sync);
 
             // A single sensor that fails the all-command test stops the whole connect, even if the
             // others passed.
-            for (int i=0; i<dmsA.Length; i++) if(dmsA[i] != null) if (A[i].Status != E_dms_Status.None) {  return await ap("Module connect failed (init)",  -1); }
+            for (int i=0; i<dmsA.Length; i++) if(dmsA[i] != null) if (A[i].Status != 0) {  return await ap("Module connect failed (init)",  -1); }
 
             //--------------------------------------------------------
         
@@ -71,7 +70,7 @@ namespace SelleLin
         
             // DMS_loop is awaited here, so this handler stays active until the live loop ends, and
             // its return value is passed on.
-            btnMain_Display.PerformClick();       int  dlpRtn = await DMS_loop(btn);      return await ap("",  dlpRtn);
+            btnMain_Display.PerformClick();       int  dlpRtn = await mainLoop("WiFi", btn);      return await ap("",  dlpRtn);
         
         }
         //---------------------------------------------
@@ -81,10 +80,11 @@ namespace SelleLin
             // Returns 1 when the button already shows an operation in progress, so a second press
             // does not start a second calibration.
             if ( X_tagBtn.X_InProg(btn) )  return 1;   FcalInProg = true;  clsStage   stage = new ();
+            Task<int> at(string msg = "", int rtn = 0) => btnSensorFcal_Handler(dmsIndex, stage, btn, msg, rtn);   Task<clsT> ar(int cnt) => getSensorSampleAsync(dmsIndex, cnt);
             //------------------
-            if (dmsA[dmsIndex]  is not {Com.openState : E_OpenState.open } ) {  return await at("Open DMS first"); } btn.X_BackColor(Colors.Yellow);
+            if (dmsA[dmsIndex]  is not {Com.openState : clsCom.E_OpenState.Open } ) {  return await at("Open DMS first"); } btn.X_BackColor(Colors.Yellow);
 
-            if ( ! await   stage.Init(cmbFcal_stage, cmbFcal_stageType) )  {  return await at("Stage not found"); }
+            if ( ! await   stage.Init(cmbFcal_stage) )  {  return await at("Stage not found"); }
 
             chtFCal.X_getTagCht().DisplayCal(dmsA[dmsIndex], cmbFcal_calsDisplay);
             //-------------------------------------
@@ -95,7 +95,7 @@ namespace SelleLin
             // is always read in UOM7, whatever unit is chosen in the config.
             calNew.lstDist = calArrayUOM( txtFcal_rangeNear.X_to_dUOM("near range error", cmbConfig_uom),  txtFcal_rangeNearCnt.X_toInt("pnt cnt error", 51),
                                           
-                                          txtFcal_rangeFar.X_to_dUOM(_uom : E_UOM.UOM7),                   txtFcal_rangeFarCnt.X_toInt()                        );  
+                                          txtFcal_rangeFar.X_to_dUOM(_uom : E_UOM.mI),                   txtFcal_rangeFarCnt.X_toInt()                        );  
                                 
             // An empty distance list means the near and far range inputs could not be turned into
             // points, so calibration stops before the stage moves.
@@ -119,7 +119,7 @@ namespace SelleLin
             
             for (int i = 0;  i < calNew.lstDist.Count; i++)  {  if ( btn.X_Canceled(true) )    { return await at(); }
 
-                                                                await stage.GotoDist(calNew.lstDist[i], false);
+                                                                await stage.GotoDist(calNew.lstDist[i]);
 
                                                                 // The settle delay comes from a value in seconds and
                                                                 // is turned into milliseconds, e.g. 0.5 gives 500.
@@ -196,7 +196,7 @@ namespace SelleLin
 
                                                                 if ( btn.X_Canceled(true) )  { return await at("",1); }   
                                                                     
-                                                                if (await stage.GotoDist(calNew.lstDist[i], false) != 0)  { return await at("stage failed",1); }
+                                                                if (!await stage.GotoDist(calNew.lstDist[i]))  { return await at("stage failed",1); }
                                                                                                                                         
                                                                 await Task.Delay((int)(txtFcal_delay.X_toDbl() * 1000));
 
