@@ -28,11 +28,12 @@ public static class Win
         INI.path_LocalAppsWelralor = dir;
         INI.INIfileName = Path.Combine(dir, "welralor_v3.ini");
         INI.Vals = new INI.clsINIvals();
+        ComUtil.g_cmbBox.Clear();   // the combos of the windows before this one
         frmwDMS f = new();
         f.Show();
         try
         {
-            await Until(() => f.F<ComboBox>("cmbAdmin_com").DropDownStyle == ComboBoxStyle.DropDownList);
+            await Until(() => f.F<ComboBox>("cmbAdmin_com").Items.Count > 0);
             await job(f);
         }
         finally { f.Close(); f.Dispose(); }

@@ -260,6 +260,7 @@ namespace SelleLin
                             // Each series is rebuilt from the full history every refresh, and
                             // unchecked sensors are left empty.
                             G_serRx[i]?.Points?.Clear();
+                            if (dmsA[i] != null) dmsA[i].lstThistory.Add(lastTA[i]);   //the history the graph plots
                             if (chkGraph_RA[i].Checked)
                             {
                                 if (dmsA[i] != null)

@@ -268,7 +268,10 @@ namespace SelleLin.Bench
         #endregion
 
         #region ########-readings-########
-        /// <summary>One "T ..." line: the target is the stage position; distances in the config's unit.</summary>
+        /// <summary>
+        /// One "T ..." line: the target is the stage position; distances in the config's unit. The
+        /// sensor turns once every 500 readings (angleX).
+        /// </summary>
         string Reading()
         {
             lock (lk) { return ReadingLocked(); }
@@ -283,7 +286,7 @@ namespace SelleLin.Bench
             double temp = setTemp + 0.05 * (2 * rnd.NextDouble() - 1);
             return $"T signal {Num(s, "0.###")} snr {Snr(s)} snr100 {Num(100 * s / A, "0.##")} temp {Num(temp, "0.00")}"
                  + $" distn {Num(FromMm(Inverse(s, true), uom))} distf {Num(FromMm(Inverse(s, false), uom))}"
-                 + $" num {++sampleCnt} den {avg} rssi 0 batChg 0 angleX 0 angleY 0 gX 0 gY 0 gZ 0";
+                 + $" num {++sampleCnt} den {avg} rssi 0 batChg 0 angleX {Num(sampleCnt * 0.72 % 360, "0.##")} angleY 0 gX 0 gY 0 gZ 0";
         }
 
         /// <summary>
