@@ -211,11 +211,11 @@ namespace SelleLin
         
                                                                 // sigToDist fills both a near and a far distance for
                                                                 // the same signal; the error for this point is taken
-                                                                // as the smaller of the two differences from the
-                                                                // stage position.
+                                                                // as the one of the two differences from the stage
+                                                                // position that is smaller in size.
                                                                 DistUOM  errF  = setDist - temp.distfC;    DistUOM  errN  =  setDist - temp.distnC; 
                                                                     
-                                                                DistUOM  err           =  Min(errN, errF);                                  txtFcal_err.AppendText 
+                                                                DistUOM  err           =  (errN.Abs() < errF.Abs()) ? errN : errF;                                  txtFcal_err.AppendText 
         
                                                                                             (
                                                                                                 setDist.ToStr(uom)  +  " : "+ temp.distnC.ToStr(uom) + " : " +  err.ToStr(uom)    +   "\r\n"

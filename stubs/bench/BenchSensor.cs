@@ -1,6 +1,7 @@
 // Stands in for the sensor hardware of the bench (see Bench.cs): its config, its four calibration
 // tables and its CLI as clsDMS speaks it ("/cmd ..." in, "cmd ..." back), with readings computed from
 // the stage position.
+using System.Globalization;
 using static SelleLin.Bench.Program;
 
 namespace SelleLin.Bench
@@ -56,7 +57,7 @@ namespace SelleLin.Bench
         readonly List<KeyValuePair<string, string>> cfg = new List<KeyValuePair<string, string>>
         {
             new("serial", "1042"), new("calTableMax", CalTableMax.ToString()), new("calTable", "1"), new("calTableAvail", "1 2 3 4"),
-            new("uom", "mm"), new("gain", "4"), new("RCDcode", "R"), new("RCflag", "1"), new("Dpeak", "1"),
+            new("uom", "mm"), new("gain", "4"), new("RCDcode", "R"), new("RCflag", "0"), new("Dpeak", "1"),
             new("tareN", "0"), new("tareF", "0"), new("opticPwr", "100"), new("setTemp", "40"), new("avg", "8"),
         };
         readonly clsBenchCal[] cals = new clsBenchCal[CalTableMax + 1];     //slots 1..CalTableMax; null is empty
@@ -284,7 +285,10 @@ namespace SelleLin.Bench
             int.TryParse(Cfg("setTemp"), out int setTemp);
             int.TryParse(Cfg("avg"), out int avg);
             double temp = setTemp + 0.05 * (2 * rnd.NextDouble() - 1);
-            return $"T signal {Num(s, "0.###")} snr {Snr(s)} snr100 {Num(100 * s / A, "0.##")} temp {Num(temp, "0.00")}"
+            // Without RCflag the sensor reports its signal divided by Dpeak, as its tables hold it.
+            double.TryParse(Cfg("Dpeak"), NumberStyles.Float, CultureInfo.InvariantCulture, out double dpeak);
+            double sig = (Cfg("RCflag") == "0" && dpeak > 0) ? s / dpeak : s;
+            return $"T signal {Num(sig, "0.######")} snr {Snr(s)} snr100 {Num(100 * s / A, "0.##")} temp {Num(temp, "0.00")}"
                  + $" distn {Num(FromMm(Inverse(s, true), uom))} distf {Num(FromMm(Inverse(s, false), uom))}"
                  + $" num {++sampleCnt} den {avg} rssi 0 batChg 0 angleX {Num(sampleCnt * 0.72 % 360, "0.##")} angleY 0 gX 0 gY 0 gZ 0";
         }
