@@ -20,8 +20,8 @@ namespace SelleLin {
       if (msg != "") {
         MessageBox.Show(msg);
       }
-      // Cancel stops the Wi-Fi loop before the controls are reset; the state then returns to None
-      // so a later connect can start a new loop.
+      // Leaving run stops the Wi-Fi loop before the controls are reset; the state is then off so
+      // a later connect can start a new loop.
       clsCom.WifiLoopState = Util.E_loopState.off;
       X_tagLbl.X_Reset(lblPCrssi);
       X_tagBtn.X_Reset(ctx.btn);

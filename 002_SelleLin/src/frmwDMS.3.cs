@@ -265,7 +265,7 @@ namespace SelleLin
                             {
                                 if (dmsA[i] != null)
                                 {
-                                    // X is angleX and Y is tareN in kg, drawn on a fixed 0 to 360
+                                    // X is angleX and Y is tareN in mm, drawn on a fixed 0 to 360
                                     // by -10 to 10 grid with 45-degree steps.
                                     foreach (clsT t in dmsA[i].lstThistory) G_serRx[i]?.Points?.AddXY(t.angleX, t.tareN.ToDbl(clsUOM.E_UOM.mm));
                                 }

@@ -92,7 +92,7 @@ namespace SelleLin
             var calNew = dmsA[dmsIndex].CalNew;
             
             // The near count falls back to 51 points when its text cannot be read; the far range
-            // is always read in UOM7, whatever unit is chosen in the config.
+            // is always read in mI when it has no unit, whatever unit is chosen in the config.
             calNew.lstDist = calArrayUOM( txtFcal_rangeNear.X_to_dUOM("near range error", cmbConfig_uom),  txtFcal_rangeNearCnt.X_toInt("pnt cnt error", 51),
                                           
                                           txtFcal_rangeFar.X_to_dUOM(_uom : E_UOM.mI),                   txtFcal_rangeFarCnt.X_toInt()                        );  
