@@ -80,7 +80,8 @@ namespace SelleLin
         public clsCfgItem<int> setTemp { get; } = new("setTemp");
         public clsCfgItem<int> avg { get; } = new("avg");
 
-        clsCfgItem[] Items => new clsCfgItem[] { serial, opticPwr, tareN, tareF, calTableMax, calTableAvail, calTable, IP, RCDcode, RCflag, gain, uom, Dpeak, setTemp, avg };
+        clsCfgItem[]? items;
+        clsCfgItem[] Items => items ??= new clsCfgItem[] { serial, opticPwr, tareN, tareF, calTableMax, calTableAvail, calTable, IP, RCDcode, RCflag, gain, uom, Dpeak, setTemp, avg };
         #endregion
 
         #region ########-getConfig / set-########
