@@ -87,10 +87,13 @@ public class FactoryTests : IClassFixture<Bench>
     [Fact]
     public void Cal_SweepsNormalisesAndConfirmsWithinTheBenchAccuracy() => Win.Run(async f =>
     {
+        AnswerOk(f);
+        f.F<TabControl>("tabcMain").SelectedTab = f.F<TabPage>("tabF_Cal");
+        f.F<Button>("btnFcal_Cal").PerformClick();      // no sensor yet: "Open DMS first"
+        Assert.False(f.F<bool>("FcalInProg"));
         clsDMS dms = await ConnectForCal(f);
         try
         {
-            AnswerOk(f);
             Select(f.F<ComboBox>("cmbFcal_stage"), Bench.StagePort);
             f.F<ComboBox>("cmbFcal_calsDisplay").SelectedIndex = 1;
             f.F<TextBox>("txtFcal_rangeNear").Text = "100 mI";

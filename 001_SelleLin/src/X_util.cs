@@ -91,9 +91,12 @@ namespace SelleLin
         public static clsUOM.DistUOM X_to_dUOM(this TextBox t, string errMsg = "", ComboBox? cmbUOM = null, clsUOM.E_UOM _uom = clsUOM.E_UOM.mm)
         {
             clsUOM.E_UOM uom = cmbUOM != null ? clsUOM.cmbRead(cmbUOM, _uom) : _uom;
-            if (!double.TryParse(Regex.Replace(t.Text, @"[^0-9.,]", ""), out _) && errMsg != "") { MessageBox.Show(errMsg); }
+            if (!t.X_hasNum() && errMsg != "") { MessageBox.Show(errMsg); }
             return clsUOM.DistUOMstr(t.Text, uom);
         }
+
+        /// <summary>Whether the box's text holds the number X_to_dUOM reads.</summary>
+        public static bool X_hasNum(this TextBox t) => double.TryParse(Regex.Replace(t.Text, @"[^0-9.,]", ""), out _);
         #endregion
 
         #region ########-text-########

@@ -94,9 +94,9 @@ namespace SelleLin {
     async Task<int> btnSensorFcal_Handler(int dmsIndex, clsStage stage, Button btn, string msg = "", int rtn = 0) {
       if (msg != "") {
         MessageBox.Show(msg);
-        // The sensor is told to stop only when an error message is given, and the stage link is
-        // closed either way.
-        await dmsA[dmsIndex].TxRxCLI("stop", false);
+        // The sensor, where the row holds one, is told to stop only when an error message is given,
+        // and the stage link is closed either way.
+        if (dmsA[dmsIndex] != null) await dmsA[dmsIndex].TxRxCLI("stop", false);
       }
       await stage.Com.Close();
       X_tagBtn.X_Reset(btn);

@@ -154,7 +154,7 @@ namespace SelleLin
                         if (!FcalInProg) 
                         {
                             // While no calibration is in progress, every refresh adds the latest
-                            // sample to lstThistory, so that list only grows here.
+                            // sample to lstThistory.
                             clsT last = (await X_util.X_TryPeek(dmsA[lastRow].qTlast.Reader)).Item2;
                             dmsA[lastRow].lstThistory.Add(last);
                             X_tagCht.X_getTagCht(chtFCal).DisplayHistory(dmsA[lastRow]);

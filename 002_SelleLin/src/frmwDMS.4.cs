@@ -68,7 +68,7 @@ namespace SelleLin
                 
             btnWiFi_Scan.Text = "Running...";    btnMain_Display.Enabled = true;  
         
-            // DMS_loop is awaited here, so this handler stays active until the live loop ends, and
+            // mainLoop is awaited here, so this handler stays active until the live loop ends, and
             // its return value is passed on.
             btnMain_Display.PerformClick();       int  dlpRtn = await mainLoop("WiFi", btn);      return await ap("",  dlpRtn);
         

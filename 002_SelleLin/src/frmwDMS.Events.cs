@@ -33,8 +33,6 @@ namespace SelleLin
         static readonly (string model, string near, int nearCnt, string far, int farCnt)[] FcalModels =
         {
             ("wDMS", "500 mI", 51, "", 51),
-            ("muDMS", "250 mI", 26, "500 mI", 26),
-            ("microDMS", "100 mI", 21, "250 mI", 16),
         };
         #endregion
 
@@ -305,7 +303,9 @@ namespace SelleLin
             btn.X_BackColor(Util.Colors.Yellow);
             clsStage stage = new clsStage();
             if (!await stage.Init(cmbFcal_stage)) { await btnSensorTest_Handler(stage, btn, "Stage not found"); return; }
-            if (!await stage.GotoDist(txtFcal_stageMove.X_to_dUOM("stage move error", _uom: clsUOM.E_UOM.mI))) { await btnSensorTest_Handler(stage, btn, "stage move failed"); return; }
+            clsUOM.DistUOM dist = txtFcal_stageMove.X_to_dUOM("stage move error", _uom: clsUOM.E_UOM.mI);
+            if (!txtFcal_stageMove.X_hasNum()) { await btnSensorTest_Handler(stage, btn); return; }
+            if (!await stage.GotoDist(dist)) { await btnSensorTest_Handler(stage, btn, "stage move failed"); return; }
             clsUOM.E_UOM uom = clsUOM.cmbRead(cmbConfig_uom);
             txtFcal_status.Text = $"stage: {(await stage.ReadDist()).ToString(uom)}";
             await btnSensorTest_Handler(stage, btn);

@@ -1,7 +1,6 @@
 // Stands in for the sensor hardware of the bench (see Bench.cs): its config, its four calibration
 // tables and its CLI as clsDMS speaks it ("/cmd ..." in, "cmd ..." back), with readings computed from
 // the stage position.
-using System.Globalization;
 using static SelleLin.Bench.Program;
 
 namespace SelleLin.Bench
@@ -285,10 +284,7 @@ namespace SelleLin.Bench
             int.TryParse(Cfg("setTemp"), out int setTemp);
             int.TryParse(Cfg("avg"), out int avg);
             double temp = setTemp + 0.05 * (2 * rnd.NextDouble() - 1);
-            // Without RCflag the sensor reports its signal divided by Dpeak, as its tables hold it.
-            double.TryParse(Cfg("Dpeak"), NumberStyles.Float, CultureInfo.InvariantCulture, out double dpeak);
-            double sig = (Cfg("RCflag") == "0" && dpeak > 0) ? s / dpeak : s;
-            return $"T signal {Num(sig, "0.######")} snr {Snr(s)} snr100 {Num(100 * s / A, "0.##")} temp {Num(temp, "0.00")}"
+            return $"T signal {Num(s, "0.######")} snr {Snr(s)} snr100 {Num(100 * s / A, "0.##")} temp {Num(temp, "0.00")}"
                  + $" distn {Num(FromMm(Inverse(s, true), uom))} distf {Num(FromMm(Inverse(s, false), uom))}"
                  + $" num {++sampleCnt} den {avg} rssi 0 batChg 0 angleX {Num(sampleCnt * 0.72 % 360, "0.##")} angleY 0 gX 0 gY 0 gZ 0";
         }
