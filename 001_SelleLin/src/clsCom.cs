@@ -83,7 +83,7 @@ namespace SelleLin
             uiUpdate();
             // Binding happens only after the address check passes, so the early-exit path has no
             // socket to close.
-            udp = new UdpClient(RxPort);
+            udp = new UdpClient(RxPort) { EnableBroadcast = true };
             uiUpdate();
             Stopwatch swPing = Stopwatch.StartNew();
             WifiLoopState = Util.E_loopState.run;

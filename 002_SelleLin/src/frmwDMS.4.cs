@@ -19,7 +19,7 @@ namespace SelleLin
             // returns below is taken.
             if ( X_tagBtn.X_InProg(btn) )  return 0;   WiFiConnected          = true;    btn.X_BackColor(Colors.Yellow);
 
-            btnWiFi_Scan.Enabled  =  btnAdmin_UsbConnect.Enabled = false;
+            btnWiFi_Scan.Enabled  =  btnAdmin_UsbConnect.Enabled = false;   WiFiRescan = true;
 
             // Serials can only be matched to IP addresses while the WiFi scan loop is running, so
             // connecting is refused otherwise.

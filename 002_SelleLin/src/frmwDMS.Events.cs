@@ -23,6 +23,8 @@ namespace SelleLin
         Series[] G_serRx = { new("R1"), new("R2"), new("R3"), new("R4") };
         bool FcalInProg;
         bool WiFiConnected;
+        /// <summary>Set by a WiFi connect: the scan press that ends it keeps the loop scanning.</summary>
+        bool WiFiRescan;
 
         /// <summary>What dmsClose_Handler needs of the USB connect.</summary>
         struct c { public int dmsIndex; public Button btn; }
@@ -212,10 +214,14 @@ namespace SelleLin
         private async void btnWiFi_Scan_Click(object sender, EventArgs e)
         {
             Button btn = btnWiFi_Scan;
-            if (X_tagBtn.X_InProg(btn)) { clsCom.WifiLoopState = Util.E_loopState.off; return; }
+            bool rescan = WiFiRescan, running = X_tagBtn.X_InProg(btn);
+            WiFiRescan = false;
+            if (running && !rescan) { clsCom.WifiLoopState = Util.E_loopState.off; return; }
             d ctx = new d() { btn = btn };
             btn.X_BackColor(Util.Colors.Green);
             btn.Text = "Scanning\r\n(Press to Stop)";
+            // The press that ends a WiFi connect (btnAdmin_AllBurnIn_Start_Handler) finds the loop running: it scans on.
+            if (running) { btn.X_Canceled(true); return; }
             void uiUpdate()
             {
                 txtWifi_Found.Text = string.Join("\r\n", clsCom.dicWiFiRx.Values.Select(x => x.ToString()));
