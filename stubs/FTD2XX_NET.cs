@@ -6,10 +6,10 @@ namespace FTD2XX_NET
     {
         public enum FT_STATUS { FT_OK, FT_INVALID_HANDLE, FT_DEVICE_NOT_FOUND, FT_DEVICE_NOT_OPENED, FT_IO_ERROR }
 
-        public class FT_DATA_BITS { public const byte FT_BITS_7 = 7; public const byte FT_BITS_8 = 8; }
-        public class FT_STOP_BITS { public const byte FT_STOP_BITS_1 = 0; public const byte FT_STOP_BITS_2 = 2; }
-        public class FT_PARITY { public const byte FT_PARITY_NONE = 0; public const byte FT_PARITY_ODD = 1; public const byte FT_PARITY_EVEN = 2; }
-        public class FT_FLOW_CONTROL { public const ushort FT_FLOW_NONE = 0x0000; public const ushort FT_FLOW_RTS_CTS = 0x0100; }
+        public class FT_DATA_BITS { public const byte FT_BITS_8 = 8; }
+        public class FT_STOP_BITS { public const byte FT_STOP_BITS_1 = 0; }
+        public class FT_PARITY { public const byte FT_PARITY_NONE = 0; }
+        public class FT_FLOW_CONTROL { public const ushort FT_FLOW_NONE = 0x0000; }
 
         public class FT_DEVICE_INFO_NODE { public string Description = ""; }
 

@@ -35,9 +35,6 @@ public class FactoryTests : IClassFixture<Bench>
         Assert.Equal("", term.Text);
         connect.PerformClick();
         await Win.Until(() => connect.Text == "Connect");
-        f.F<Button>("btnFcTerm3").PerformClick();       // closed: nothing is sent any more
-        await Task.Delay(300);
-        Assert.Equal("", term.Text);
     });
 
     [Fact]

@@ -24,9 +24,9 @@ public static class Win
     /// <summary>Opens the window, runs job with it, then closes it.</summary>
     public static void Run(Func<frmwDMS, Task> job, int timeOut_ms = 60000) => Ui.Run(async () =>
     {
-        string dir = Path.Combine(Path.GetTempPath(), "selleLinWin" + Guid.NewGuid().ToString("N"));
+        string dir = Path.Combine(Path.GetTempPath(), "winTest" + Guid.NewGuid().ToString("N"));
         INI.path_LocalAppsWelralor = dir;
-        INI.INIfileName = Path.Combine(dir, "welralor_v3.ini");
+        INI.INIfileName = Path.Combine(dir, "settings.ini");
         INI.Vals = new INI.clsINIvals();
         ComUtil.g_cmbBox.Clear();   // the combos of the windows before this one
         frmwDMS f = new();

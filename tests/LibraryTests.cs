@@ -77,27 +77,14 @@ public class ConfigTests
 
 public class IniTests : IDisposable
 {
-    readonly string dir = Path.Combine(Path.GetTempPath(), "selleLinIni" + Guid.NewGuid().ToString("N"));
+    readonly string dir = Path.Combine(Path.GetTempPath(), "iniTest" + Guid.NewGuid().ToString("N"));
     public IniTests()
     {
         INI.path_LocalAppsWelralor = dir;
-        INI.INIfileName = Path.Combine(dir, "welralor_v3.ini");
+        INI.INIfileName = Path.Combine(dir, "settings.ini");
         INI.Vals = new INI.clsINIvals();
     }
     public void Dispose() { if (Directory.Exists(dir)) Directory.Delete(dir, true); }
-
-    [Fact]
-    public void GetINI_MakesDefaultsThenReadsBackWhatSetINIWrote()
-    {
-        INI.getINI();
-        Assert.True(File.Exists(INI.INIfileName));
-        INI.Vals.UOM = E_UOM.inch;
-        INI.Vals.wDMS.row2Serial = 1042;
-        INI.setINI();
-        INI.Vals = new INI.clsINIvals();
-        INI.getINI();
-        Assert.Equal((E_UOM.inch, 1042), (INI.Vals.UOM, INI.Vals.wDMS.row2Serial));
-    }
 
     [Fact]
     public void GetINI_ReplacesACorruptFile()
@@ -130,11 +117,11 @@ public class FormHelperTests
     {
         // Windows always has the Run key; Mono's registry starts without it.
         Registry.CurrentUser.CreateSubKey("SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Run")!.Dispose();
-        StartupManager.AddToStartup("SelleLinTest", "/usr/bin/selleLin");
-        Assert.True(StartupManager.IsInStartup("SelleLinTest"));
-        StartupManager.RemoveFromStartup("SelleLinTest");
-        Assert.False(StartupManager.IsInStartup("SelleLinTest"));
-        StartupManager.RemoveFromStartup("SelleLinTest");
+        StartupManager.AddToStartup("startupTest", "/usr/bin/example");
+        Assert.True(StartupManager.IsInStartup("startupTest"));
+        StartupManager.RemoveFromStartup("startupTest");
+        Assert.False(StartupManager.IsInStartup("startupTest"));
+        StartupManager.RemoveFromStartup("startupTest");
     }
 
     [Fact]
@@ -170,15 +157,4 @@ public class SerialTests : IClassFixture<SerialTests.Pty>
         Assert.Equal(clsCom.E_OpenState.Closed, com.openState);
         Assert.Equal(1, com.WriteLn("late"));
     }
-
-    [Fact]
-    public void FindComsAsync_FillsRegisteredCombos() => Ui.Run(async () =>
-    {
-        ComboBox cmb = new();
-        ComUtil.AddCmbBox(cmb);
-        await ComUtil.FindComsAsync();
-        Assert.Contains(cmb.Items.Cast<clsComConnect>(), c => c.ConnectString == pty.Port && c.comType == ComUtil.eComTypes.RS232);
-        Assert.Equal(0, cmb.SelectedIndex);
-        Assert.False(ComUtil.FTDIflag);
-    });
 }

@@ -24,7 +24,11 @@ public class LiveTests : IClassFixture<Bench>
         Button connect = f.F<Button>("btnAdmin_UsbConnect");
         connect.PerformClick();
         await Win.Until(() => f.F<clsDMS[]>("dmsA")[0]?.qTlast.Reader.Count > 0);
-        Assert.True(f.F<Button>("btnMain_Display").Enabled);
+        // The Admin page shows the row's readings (the bench holds 40 degrees) and its active table.
+        ComboBox cals = f.F<ComboBox>("cmbAdmin_cals");
+        Chart chart = f.F<Chart>("chtAdmin_cal");
+        await Win.Until(() => Math.Abs(Num(f.F<Label>("lblAdmin_temp")) - 40) < 0.1 && cals.SelectedItem?.ToString() == "1: bench (31 pnts)");
+        await Win.Until(() => chart.Series.Count == 1 && chart.Series[0].Points.Count == 31);
         try { await job(f, f.F<clsDMS[]>("dmsA")[0]); }
         finally
         {
@@ -86,7 +90,7 @@ public class LiveTests : IClassFixture<Bench>
     [Fact]
     public void SaveData_WritesLinesOfTheDisplayedRow() => Connected(async (f, dms) =>
     {
-        string file = Path.Combine(Path.GetTempPath(), "selleLinData" + Guid.NewGuid().ToString("N") + ".csv");
+        string file = Path.Combine(Path.GetTempPath(), "dataTest" + Guid.NewGuid().ToString("N") + ".csv");
         f.F<Button>("btnMain_Display").PerformClick();
         Label dist = f.F<Label>("lblDisplay_distnC1");
         await Win.Until(() => !double.IsNaN(Num(dist)));

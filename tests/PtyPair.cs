@@ -1,4 +1,5 @@
 using System.Diagnostics;
+using System.Runtime.InteropServices;
 using System.Text;
 
 namespace SelleLin.Tests;
@@ -15,14 +16,20 @@ public class PtyPair : IDisposable
     readonly FileStream device, deviceIn;
     public string Port { get; }
 
+    /// <summary>libc access(): it follows links (Mono's File.Exists does not), so -1 for a dangling one.</summary>
+    [DllImport("libc")] static extern int access(string path, int mode);
+
     public PtyPair(string port)
     {
         Port = port;
         string devPath = "/tmp/" + Path.GetFileName(port) + ".dev";
-        // A pair left over from an aborted run is stopped first, so the links below are this one's.
-        Process.Start("pkill", $"-f link={port}")!.WaitForExit();
-        File.Delete(port);
-        File.Delete(devPath);
+        // A link left by an aborted run is removed only when it is dangling, as bench.sh does; a live
+        // one belongs to a process this test did not start.
+        foreach (string p in new[] { port, devPath })
+        {
+            if (access(p, 0) == 0) throw new InvalidOperationException($"{p} is held by a live process");
+            File.Delete(p);
+        }
         socat = Process.Start(new ProcessStartInfo("socat", $"pty,raw,echo=0,link={port} pty,raw,echo=0,link={devPath}") { UseShellExecute = false })!;
         for (int i = 0; i < 100 && !(File.Exists(port) && File.Exists(devPath)); i++) { Thread.Sleep(50); }
         device = new FileStream(devPath, FileMode.Open, FileAccess.Write, FileShare.ReadWrite, 1);

@@ -24,7 +24,7 @@ namespace SelleLin
 
             /// <summary>
             /// Starts over on fileName; addTimeStamp puts the date and time before the extension,
-            /// e.g. welralor.txt becomes welralor_20250519_142501.txt.
+            /// e.g. data.txt becomes data_20250519_142501.txt.
             /// </summary>
             public void ResetQ(string fileName, bool addTimeStamp)
             {
