@@ -309,9 +309,8 @@ namespace SelleLin
             btn.X_BackColor(Util.Colors.Yellow);
             clsStage stage = new clsStage();
             if (!await stage.Init(cmbFcal_stage)) { await btnSensorTest_Handler(stage, btn, "Stage not found"); return; }
-            clsUOM.DistUOM dist = txtFcal_stageMove.X_to_dUOM("stage move error", _uom: clsUOM.E_UOM.mI);
-            if (!txtFcal_stageMove.X_hasNum()) { await btnSensorTest_Handler(stage, btn); return; }
-            if (!await stage.GotoDist(dist)) { await btnSensorTest_Handler(stage, btn, "stage move failed"); return; }
+            if (!txtFcal_stageMove.X_hasNum()) { await btnSensorTest_Handler(stage, btn, "stage move error"); return; }
+            if (!await stage.GotoDist(txtFcal_stageMove.X_to_dUOM(_uom: clsUOM.E_UOM.mI))) { await btnSensorTest_Handler(stage, btn, "stage move failed"); return; }
             clsUOM.E_UOM uom = clsUOM.cmbRead(cmbConfig_uom);
             txtFcal_status.Text = $"stage: {(await stage.ReadDist()).ToString(uom)}";
             await btnSensorTest_Handler(stage, btn);
