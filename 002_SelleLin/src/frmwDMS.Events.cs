@@ -220,8 +220,9 @@ namespace SelleLin
             d ctx = new d() { btn = btn };
             btn.X_BackColor(Util.Colors.Green);
             btn.Text = "Scanning\r\n(Press to Stop)";
-            // The press that ends a WiFi connect (btnAdmin_AllBurnIn_Start_Handler) finds the loop running: it scans on.
-            if (running) { btn.X_Canceled(true); return; }
+            // The press that ends a WiFi connect (btnAdmin_AllBurnIn_Start_Handler) finds the loop running: it scans on,
+            // and Connect Sensors is enabled again as uiUpdate sets it.
+            if (running) { btn.X_Canceled(true); btnWifi_SensorStart.Enabled = !clsCom.dicWiFiRx.IsEmpty; return; }
             void uiUpdate()
             {
                 txtWifi_Found.Text = string.Join("\r\n", clsCom.dicWiFiRx.Values.Select(x => x.ToString()));
