@@ -40,16 +40,64 @@ public class DmsErrorTests : IClassFixture<DmsErrorTests.Pty>
     readonly Pty pty;
     public DmsErrorTests(Pty pty) { this.pty = pty; }
 
+    /// <summary>What TxRxCLI sends for getConfig when no echo comes: the command, then stop and the command twice.</summary>
+    static readonly string[] Sent = { "/getConfig\n", "/stop\n", "/getConfig\n", "/stop\n", "/getConfig\n" };
+
     [Fact]
     public async Task TxRxCLI_NoReplyRetriesThenErr()
     {
         clsDMS dms = new(new clsComConnect() { ConnectString = pty.Port, comType = ComUtil.eComTypes.RS232 });
         Assert.True(await dms.Com.Open());
         Assert.True((await dms.TxRxCLI("getConfig")).Err);
-        Assert.Equal("/getConfig\n", pty.DeviceReadLine());
-        Assert.Equal("/stop\n", pty.DeviceReadLine());
-        Assert.Equal("/getConfig\n", pty.DeviceReadLine());
+        Assert.Equal(Sent, Enumerable.Range(0, 5).Select(_ => pty.DeviceReadLine()));
         await dms.Com.Close();
+    }
+
+    [Fact]
+    public async Task TxRxCLI_StreamWithoutTheEchoEndsInErr()
+    {
+        clsDMS dms = new(new clsComConnect() { ConnectString = pty.Port, comType = ComUtil.eComTypes.RS232 });
+        Assert.True(await dms.Com.Open());
+        using CancellationTokenSource stream = new(8000);
+        Task device = Task.Run(async () => { while (!stream.IsCancellationRequested) { pty.DeviceWrite("T signal 1\n"); await Task.Delay(20); } });
+        Stopwatch sw = Stopwatch.StartNew();
+        Assert.True((await dms.TxRxCLI("getConfig")).Err);
+        Assert.True(sw.ElapsedMilliseconds < 5000, sw.ElapsedMilliseconds.ToString());
+        stream.Cancel();
+        await device;
+        await Task.Delay(100);
+        await dms.Com.Close();
+        Assert.Equal(Sent, Enumerable.Range(0, 5).Select(_ => pty.DeviceReadLine()));
+    }
+
+    [Fact]
+    public async Task SetCal_WithTheIPOptionClosesThePointsQuote()
+    {
+        clsDMS dms = new(new clsComConnect() { ConnectString = pty.Port, comType = ComUtil.eComTypes.RS232 });
+        Assert.True(await dms.Com.Open());
+        dms.C.listToConfig(Util.lineSplit("getConfig calTableMax 4 IP 192.168.4.7"), true);
+        dms.CalNew.Cal = new clsCalTable() { Slot = 2, Descr = "ip" };
+        foreach (int mm in new[] { 1, 2, 3 }) dms.CalNew.Cal.AddPnt(new clsCalPnt() { Distance = new DistUOM(mm, E_UOM.mm), signal = mm, snr = 1 });
+        dms.CalNew.send = true;
+        Task<bool> set = dms.SetCal();
+        string line;
+        while (!(line = pty.DeviceReadLine()).StartsWith("/setCal") && line != "") { pty.DeviceWrite(line.Trim('/', '\n') + "\n"); }
+        pty.DeviceWrite("setCal calTable 2\n");
+        Assert.True(await set);
+        Assert.EndsWith(" points \" 1 1 1 2 2 1 3 3 1\"\n", line);
+        await dms.Com.Close();
+    }
+
+    [Fact]
+    public async Task Home_FailedHomeReportsFalse()
+    {
+        clsStage stage = new() { Com = new clsCom(new clsComConnect() { ConnectString = pty.Port, comType = ComUtil.eComTypes.RS232 }) };
+        Assert.True(await stage.Com.Open());
+        Task<bool> home = stage.Home(false);
+        Assert.Equal("HOME\n", pty.DeviceReadLine());
+        pty.DeviceWrite("ERR limit\n");
+        Assert.False(await home);
+        await stage.Com.Close();
     }
 
     [Fact]

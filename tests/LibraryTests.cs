@@ -26,6 +26,7 @@ public class UomTests
     {
         DistUOM d = DistUOMstr("12.5 mm", E_UOM.mI);
         Assert.Equal((12.5, E_UOM.mm), (d.Scalar, d.UOM));
+        Assert.Equal(-12.5, DistUOMstr("-12.5 mm", E_UOM.mI).Scalar);
         Assert.Equal(E_UOM.mI, DistUOMstr("500 milliinch", E_UOM.mm).UOM);
         Assert.Equal(E_UOM.inch, DistUOMstr("2 inch", E_UOM.mm).UOM);
         d = DistUOMstr("7", E_UOM.micron);

@@ -29,6 +29,10 @@ public class LiveTests : IClassFixture<Bench>
         Chart chart = f.F<Chart>("chtAdmin_cal");
         await Win.Until(() => Math.Abs(Num(f.F<Label>("lblAdmin_temp")) - 40) < 0.1 && cals.SelectedItem?.ToString() == "1: bench (31 pnts)");
         await Win.Until(() => chart.Series.Count == 1 && chart.Series[0].Points.Count == 31);
+        Assert.Same(com, f.F<clsDMS[]>("dmsA")[0].Com.Connect.Cmb);
+        // Init with only the page keeps the device linked before and refills its controls from it.
+        f.F<clsDMSlinkControl>("G_link_Admin").Init(null, f.F<TabPage>("tabAdmin"));
+        Assert.Equal(4, cals.Items.Count);
         try { await job(f, f.F<clsDMS[]>("dmsA")[0]); }
         finally
         {

@@ -61,6 +61,9 @@ public class WifiTests : IDisposable
         Assert.Equal("network SSID and IP not found", boxes[0]);
         Assert.Equal(Util.E_loopState.off, clsCom.WifiLoopState);
         Assert.Equal("PC RSSI: off", f.F<Label>("lblPCrssi").Text);
+        // The loop itself, as the handler's own reset is not there, leaves the state off.
+        Assert.False(await clsCom.UdpQ_TxRx_loop(() => { }));
+        Assert.Equal(Util.E_loopState.off, clsCom.WifiLoopState);
     });
 
     [Fact]

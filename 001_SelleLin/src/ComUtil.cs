@@ -324,7 +324,8 @@ namespace SelleLin
             });
             for (int n = 0; n < g_cmbBox.Count; n++)
             {
-                g_cmbBox[n].BackColor = cmbBcolor[n];
+                // A box registered during the scan was never coloured, so it has no saved colour.
+                if (n < cmbBcolor.Length) { g_cmbBox[n].BackColor = cmbBcolor[n]; }
                 g_cmbBox[n].Text = "";
                 //cmb shoud never allow direct edit.
                 g_cmbBox[n].DropDownStyle = ComboBoxStyle.DropDownList;

@@ -38,8 +38,8 @@ public abstract class Stage_old {
     }
 
     /// <summary>
-    /// Returns false whenever the user cancels a prompt; a MaxDist of zero or less skips the
-    /// max-distance excursion and only homes.
+    /// Returns false whenever the user cancels a prompt or a home fails; a MaxDist of zero or
+    /// less skips the max-distance excursion and only homes.
     /// </summary>
     public async Task<bool> Home(bool Warn, double MaxDist) {
 
@@ -51,9 +51,8 @@ public abstract class Stage_old {
         }
         if (dlgres == DialogResult.Cancel) { return false; }
 
-        // The result of HomeX is not checked, so a failed home still continues to the max-distance
-        // step.
-        await this.HomeX();
+        // A failed home ends the sequence, so the stage never goes on to the max-distance step.
+        if (!await this.HomeX()) { return false; }
 
         // move stage to max dist position
         if (MaxDist > 0) {
@@ -68,8 +67,8 @@ public abstract class Stage_old {
                 dlgres = MessageBox.Show("Stage will now move to home position.\r\nLoosen sensor tip to prevent damage.\r\nStage distance = " + Dist.ToString("###,##0.000"), "", MessageBoxButtons.OKCancel);
                 if (dlgres == DialogResult.Cancel) { return false; }
                 // The stage is homed again after the excursion so the sequence always ends at home
-                // unless cancelled.
-                await this.HomeX();
+                // unless cancelled or the home fails.
+                if (!await this.HomeX()) { return false; }
             }
         }
         return true;

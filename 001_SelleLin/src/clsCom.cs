@@ -59,8 +59,8 @@ namespace SelleLin
 
         /// <summary>
         /// Runs the shared WiFi UDP loop until WifiLoopState leaves run. It returns false at once
-        /// if a loop is already active, false if no SSID or IP is found, and true after a normal
-        /// stop. uiUpdate is called on every change to the device list.
+        /// if a loop is already active, false if no SSID or IP is found or a socket call fails, and
+        /// true after a normal stop. uiUpdate is called on every change to the device list.
         /// </summary>
         static public async Task<bool> UdpQ_TxRx_loop(Action uiUpdate)
         {
@@ -83,7 +83,8 @@ namespace SelleLin
             uiUpdate();
             // Binding happens only after the address check passes, so the early-exit path has no
             // socket to close.
-            udp = new UdpClient(RxPort) { EnableBroadcast = true };
+            try { udp = new UdpClient(RxPort) { EnableBroadcast = true }; }
+            catch (SocketException ex) { return await LoopEnd(ex.Message); }
             uiUpdate();
             Stopwatch swPing = Stopwatch.StartNew();
             WifiLoopState = Util.E_loopState.run;
@@ -94,7 +95,9 @@ namespace SelleLin
                 await Task.Delay(10);
                 while (udp.Available > 0)
                 {
-                    UdpReceiveResult result = await udp.ReceiveAsync();
+                    UdpReceiveResult result;
+                    try { result = await udp.ReceiveAsync(); }
+                    catch (SocketException ex) { return await LoopEnd(ex.Message); }
                     Packet rxPacket = new Packet("") { IP = result.RemoteEndPoint.Address, Port = result.RemoteEndPoint.Port, Str = Encoding.ASCII.GetString(result.Buffer).Trim() };
 
                     // An unknown sender is added only after it sends "getConfig ..." with a
@@ -141,7 +144,8 @@ namespace SelleLin
 
                         IPEndPoint destination = new IPEndPoint(txPacket?.IP, txPacket.Port);
                         byte[] bytes = Encoding.ASCII.GetBytes(txPacket.Str);
-                        await udp.SendAsync(bytes, bytes.Length, destination);
+                        try { await udp.SendAsync(bytes, bytes.Length, destination); }
+                        catch (SocketException ex) { return await LoopEnd(ex.Message); }
                     }
                     else
                     {
@@ -166,8 +170,8 @@ namespace SelleLin
                     }
                 }
             }
-            // A normal stop returns true. LoopEnd clears the device list and closes the socket on
-            // both the success and the failure path.
+            // A normal stop returns true. LoopEnd clears the device list, closes the socket and sets
+            // the state back to off on both the success and the failure path.
             return await LoopEnd("", true);
 
             async Task<bool> LoopEnd(string msg = "", bool rtn = false)
@@ -176,6 +180,7 @@ namespace SelleLin
                 dicWiFiRx.Clear();
                 uiUpdate();
                 if (udp != null) { udp.Close(); udp.Dispose(); }
+                WifiLoopState = Util.E_loopState.off;
                 return rtn;
             }
         }
@@ -214,12 +219,12 @@ namespace SelleLin
             return (false, "");
         }
         /// <summary>
-        /// Returns true on LF or CR without storing it. A CR LF pair therefore ends the line at the
-        /// CR and leaves the LF to be read later.
+        /// Returns true on LF or CR without storing it. A line end with nothing before it, such as
+        /// the LF of a CR LF pair, is skipped, as rxLoadq skips empty lines.
         /// </summary>
         private static bool AppendLine(byte b, ref LineState state)
         {
-            if (b == 10 || b == 13) { return true; }
+            if (b == 10 || b == 13) { return state.sb.Length > 0; }
             state.sb.Append((char)b);
             return false;
         }
@@ -857,8 +862,7 @@ namespace SelleLin
         }
 
         /// <summary>
-        /// Reads the FTDI modem status. Bit 0x01 sets newData and 0x02 sets newStat, but the tuple
-        /// comes back as (newStat, newData) while its element names are (newData, newStat).
+        /// Reads the FTDI modem status. Bit 0x01 sets newData and 0x02 sets newStat.
         /// </summary>
         public (bool newData, bool newStat) getModemStatus()
         {
@@ -867,7 +871,7 @@ namespace SelleLin
             if (ftStatus != FTDI.FT_STATUS.FT_OK) { Console.WriteLine("Failed to get modem status"); return (false, false); }
             bool newData = (modemStatus & 0x01) != 0;
             bool newStat = (modemStatus & 0x02) != 0;
-            return (newStat, newData);
+            return (newData, newStat);
         }
     }
 }

@@ -20,14 +20,15 @@ public class clsComConnect
 			return;
 		}
 
-		Cmb = cmb;
 		if (cmb.SelectedIndex >= 0 && cmb.SelectedItem != null)
 		{
 			// The list items must be clsComConnect objects, or this cast throws. RxDirect is set
-			// after Copy because Copy never carries it over.
+			// after Copy because Copy never carries it over, and Cmb after Copy because Copy takes
+			// the item's own, which the port scan leaves null.
 			this.Copy((clsComConnect)cmb.SelectedItem);
 		}
 
+		Cmb = cmb;
 		this.RxDirect = rxdirect;
 	}
 	public clsComConnect(clsComConnect comcon)

@@ -276,6 +276,7 @@ namespace SelleLin
             {
                 h("points \"");
                 for (int i = 0; i < pnts.Count; i++) { h(pnts[i].Distance.ToDbl(uomCal).ToString("0.######"), pnts[i].signal.ToString("0.######"), pnts[i].snr.ToString()); }
+                strSet.Append("\"");
                 if ((await TxRxCLI(strSet.ToString(), false)).Err) { return (await hm("strSet error on TxRx")); }
             }
             else
@@ -427,19 +428,20 @@ namespace SelleLin
             if (cmdRtn.Contains(" ")) { cmdRtn = cmdRtn.Split(' ')[0]; }
 
             if (cmd != "" && !TXsuppress) { TxCLI(cmd); }
-            // Each empty read resends stop and the command and uses up one of two attempts.
-            // Non-empty lines that are not the echo (stream T, ka, sa lines) do not use an
-            // attempt, so the loop keeps reading while such lines keep arriving.
+            // Each empty read, and each attempt that has read only other lines (stream T, ka, sa
+            // lines) for 1000 ms, resends stop and the command and uses up one of two attempts.
+            Stopwatch swAttempt = Stopwatch.StartNew();
             while (attempts > 0)
             {
                 rtn.strCLI = X_util.X_Index((await RxCLI(1, 1000)),0,"");      
 
-                if (rtn.strCLI == null || rtn.strCLI == "")
+                if (rtn.strCLI == null || rtn.strCLI == "" || swAttempt.ElapsedMilliseconds > 1000)
                 {
                     TxCLI("stop");
                     if (cmd != "stop" && cmd != "/stop") { TxCLI(cmd); }
                     streamOn = false;
                     attempts--;
+                    swAttempt.Restart();
                 }
                 else if (cmd == "") { return rtn; }                                   //if cmd is blank return on first read
                 else 
@@ -590,7 +592,7 @@ namespace SelleLin
             if (!configInitialized)                              
             {
                 System.Windows.Forms.MessageBox.Show("Error:setConfig called before getConfig");
-                return new SyncRtn(false);
+                return new SyncRtn(true);
             }
 
 

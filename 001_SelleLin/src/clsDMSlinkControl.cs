@@ -44,11 +44,11 @@ namespace SelleLin
             if (dms != null) DMS = dms;
             if (container != null) Container = container;
             if (DMS == null || Container == null) return;
-            // Controls are looked up in the container argument, so a call that passes no container
-            // links nothing even when one was set earlier.
-            TtoLbl.linkDisplayControls(container, Xsuffix);
-            ConfigCntr.linkConfigControls(container, Xsuffix);
-            ConfigCntr.init(dms);
+            // Controls are looked up in the stored container and filled from the stored device, so
+            // a call that passes only one of them links with the one set earlier.
+            TtoLbl.linkDisplayControls(Container, Xsuffix);
+            ConfigCntr.linkConfigControls(Container, Xsuffix);
+            ConfigCntr.init(DMS);
         }
         /// <summary>
         /// Starts null and stays null until Init receives a device, which is why Init checks it
@@ -138,9 +138,8 @@ namespace SelleLin
                 // so all of them match.
                 clsUOM.E_UOM uom = dms.C.uom.Val;
                 temp?.X_TextFast(t.temp.X_toStr(5));
-                // Capped at the bar maximum because setting Value above Maximum throws; a negative
-                // reading would still throw.
-                if (tempPrb != null) tempPrb.Value = Math.Min(tempPrb.Maximum, (int)t.temp);
+                // Kept within the bar's range because setting Value outside it throws.
+                if (tempPrb != null) tempPrb.Value = Math.Max(tempPrb.Minimum, Math.Min(tempPrb.Maximum, (int)t.temp));
                 signal?.X_TextFast(t.signal.X_toStr(8));
                 snr?.X_TextFast(t.snr.ToString());
                 snr100?.X_TextFast(t.snr100.X_toStr(5));

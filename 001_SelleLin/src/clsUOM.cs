@@ -162,8 +162,10 @@ namespace SelleLin {
 
             ret.UOM = UOMstrEnum(replacement,defUOM);
             // TryParse follows the current culture, so whether ',' or '.' is the decimal mark
-            // depends on the machine settings.
+            // depends on the machine settings. A leading minus, which the number text drops, is
+            // put back, as in the unitless path.
             double.TryParse(foundNum, out ret.Scalar);
+            if (strUOM.TrimStart().StartsWith("-")) { ret.Scalar = -ret.Scalar; }
 		    return ret;
 	    }
         //****************************
