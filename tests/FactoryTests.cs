@@ -103,7 +103,7 @@ public class FactoryTests : IClassFixture<Bench>
             await Win.Until(() => cal.BackColor == Util.Colors.Green, 20000);
             await Win.Until(() => !f.F<bool>("FcalInProg"), 60000);
             clsDMS.clsCalNew cn = dms.CalNew;
-            Assert.Equal((6, 2, 5), (cn.Cal.Pnts.Count, cn.Cal.Slot, cn.lstConfirmErr.Count));
+            Assert.Equal((6, 2, 6, 6), (cn.Cal.Pnts.Count, cn.Cal.Slot, cn.lstConfirm.Count, cn.lstConfirmErr.Count));
             Assert.Equal(1.0, cn.Cal.Pnts.Max(p => p.signal), 6);
             Assert.All(cn.lstConfirmErr, e => Assert.True(Math.Abs(e.ToDbl(E_UOM.mm)) < 0.01, e.ToString()));
             await Win.Until(() => Math.Abs(dms.C.Dpeak.Val - 50000 * (2.54 / 12.7) * Math.Exp(1 - 2.54 / 12.7)) < 50);

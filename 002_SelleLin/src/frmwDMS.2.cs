@@ -65,7 +65,7 @@ namespace SelleLin {
           // rest, so the queue is empty after this report.
           while (dmsA[i].ErrorQ.Reader.Count > 0) {
             if (dmsA[i].ErrorQ.Reader.TryRead(out var err)) {
-              segs.Append($"\r\n{err.Item1}/{err}");
+              segs.Append($"\r\n{err.Item1}/{err.Item2}");
             }
             while (dmsA[i].ErrorQ.Reader.TryRead(out var rest))
               ;

@@ -159,14 +159,15 @@ namespace SelleLin
             if ( ! dmsA[dmsIndex].C.RCflag.Val ) {       double  scale         = dmsA[dmsIndex].C.Dpeak.Val;
                                                         
                                                         // If every recorded signal is zero or negative,
-                                                        // scale stays 0, Dpeak is not written, and the
-                                                        // division below then runs with a divisor of 0.
+                                                        // scale stays 0 and Dpeak is not written; a
+                                                        // divisor of 0 stops the cal below.
                                                         if (chkFcal_DautoPeak.Checked) { scale   = 0;
                                                        
                                                                         foreach(var pnt in calNew.Cal.Pnts)   { if  (pnt.signal > scale  ) scale = pnt.signal; }
 
                                                                     if (scale > 0) dmsA[dmsIndex].C.Dpeak.ValW = scale;
                                                         }
+                                    if (scale == 0) { return await at("Dpeak error"); }
                                     // Without auto peak, the divisor is the stored Dpeak as read;
                                     // with auto peak it is the largest recorded signal, so the
                                     // strongest point becomes 1.0, e.g. signals 0.2, 0.8 and 1.6
@@ -192,7 +193,7 @@ namespace SelleLin
             if ( chkFcal_ConfirmReverse.Checked )   calNew.lstDist.Reverse();
             //---------------------
             
-            for (int i = 1;  i < calNew.lstDist.Count; i++)  {  
+            for (int i = 0;  i < calNew.lstDist.Count; i++)  {  
 
                                                                 if ( btn.X_Canceled(true) )  { return await at("",1); }   
                                                                     
