@@ -61,13 +61,14 @@ public class DmsErrorTests : IClassFixture<DmsErrorTests.Pty>
         using CancellationTokenSource stream = new(8000);
         Task device = Task.Run(async () => { while (!stream.IsCancellationRequested) { pty.DeviceWrite("T signal 1\n"); await Task.Delay(20); } });
         Stopwatch sw = Stopwatch.StartNew();
-        Assert.True((await dms.TxRxCLI("getConfig")).Err);
-        Assert.True(sw.ElapsedMilliseconds < 5000, sw.ElapsedMilliseconds.ToString());
+        bool err = (await dms.TxRxCLI("getConfig")).Err;
+        long ms = sw.ElapsedMilliseconds;
         stream.Cancel();
         await device;
         await Task.Delay(100);
         await dms.Com.Close();
         Assert.Equal(Sent, Enumerable.Range(0, 5).Select(_ => pty.DeviceReadLine()));
+        Assert.True(err && ms < 5000, ms.ToString());
     }
 
     [Fact]
@@ -83,9 +84,10 @@ public class DmsErrorTests : IClassFixture<DmsErrorTests.Pty>
         string line;
         while (!(line = pty.DeviceReadLine()).StartsWith("/setCal") && line != "") { pty.DeviceWrite(line.Trim('/', '\n') + "\n"); }
         pty.DeviceWrite("setCal calTable 2\n");
-        Assert.True(await set);
-        Assert.EndsWith(" points \" 1 1 1 2 2 1 3 3 1\"\n", line);
+        bool ok = await set;
         await dms.Com.Close();
+        Assert.True(ok);
+        Assert.EndsWith(" points \" 1 1 1 2 2 1 3 3 1\"\n", line);
     }
 
     [Fact]
@@ -96,8 +98,9 @@ public class DmsErrorTests : IClassFixture<DmsErrorTests.Pty>
         Task<bool> home = stage.Home(false);
         Assert.Equal("HOME\n", pty.DeviceReadLine());
         pty.DeviceWrite("ERR limit\n");
-        Assert.False(await home);
+        bool homed = await home;
         await stage.Com.Close();
+        Assert.False(homed);
     }
 
     [Fact]

@@ -428,14 +428,15 @@ namespace SelleLin
             if (cmdRtn.Contains(" ")) { cmdRtn = cmdRtn.Split(' ')[0]; }
 
             if (cmd != "" && !TXsuppress) { TxCLI(cmd); }
-            // Each empty read, and each attempt that has read only other lines (stream T, ka, sa
-            // lines) for 1000 ms, resends stop and the command and uses up one of two attempts.
+            // Each empty read resends stop and the command and uses up one of two attempts. An
+            // attempt that has read only other lines (stream T, ka, sa lines) for 1000 ms counts
+            // as an empty read, so such lines cannot keep the loop reading.
             Stopwatch swAttempt = Stopwatch.StartNew();
             while (attempts > 0)
             {
-                rtn.strCLI = X_util.X_Index((await RxCLI(1, 1000)),0,"");      
+                rtn.strCLI = swAttempt.ElapsedMilliseconds > 1000 ? "" : X_util.X_Index((await RxCLI(1, 1000)),0,"");
 
-                if (rtn.strCLI == null || rtn.strCLI == "" || swAttempt.ElapsedMilliseconds > 1000)
+                if (rtn.strCLI == null || rtn.strCLI == "")
                 {
                     TxCLI("stop");
                     if (cmd != "stop" && cmd != "/stop") { TxCLI(cmd); }
