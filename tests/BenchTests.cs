@@ -40,13 +40,15 @@ public class DmsErrorTests : IClassFixture<DmsErrorTests.Pty>
     readonly Pty pty;
     public DmsErrorTests(Pty pty) { this.pty = pty; }
 
+    clsComConnect Link => new() { ConnectString = pty.Port, comType = ComUtil.eComTypes.RS232 };
+
     /// <summary>What TxRxCLI sends for getConfig when no echo comes: the command, then stop and the command twice.</summary>
     static readonly string[] Sent = { "/getConfig\n", "/stop\n", "/getConfig\n", "/stop\n", "/getConfig\n" };
 
     [Fact]
     public async Task TxRxCLI_NoReplyRetriesThenErr()
     {
-        clsDMS dms = new(new clsComConnect() { ConnectString = pty.Port, comType = ComUtil.eComTypes.RS232 });
+        clsDMS dms = new(Link);
         Assert.True(await dms.Com.Open());
         Assert.True((await dms.TxRxCLI("getConfig")).Err);
         Assert.Equal(Sent, Enumerable.Range(0, 5).Select(_ => pty.DeviceReadLine()));
@@ -56,7 +58,7 @@ public class DmsErrorTests : IClassFixture<DmsErrorTests.Pty>
     [Fact]
     public async Task TxRxCLI_StreamWithoutTheEchoEndsInErr()
     {
-        clsDMS dms = new(new clsComConnect() { ConnectString = pty.Port, comType = ComUtil.eComTypes.RS232 });
+        clsDMS dms = new(Link);
         Assert.True(await dms.Com.Open());
         using CancellationTokenSource stream = new(8000);
         Task device = Task.Run(async () => { while (!stream.IsCancellationRequested) { pty.DeviceWrite("T signal 1\n"); await Task.Delay(20); } });
@@ -74,7 +76,7 @@ public class DmsErrorTests : IClassFixture<DmsErrorTests.Pty>
     [Fact]
     public async Task SetCal_WithTheIPOptionClosesThePointsQuote()
     {
-        clsDMS dms = new(new clsComConnect() { ConnectString = pty.Port, comType = ComUtil.eComTypes.RS232 });
+        clsDMS dms = new(Link);
         Assert.True(await dms.Com.Open());
         dms.C.listToConfig(Util.lineSplit("getConfig calTableMax 4 IP 192.168.4.7"), true);
         dms.CalNew.Cal = new clsCalTable() { Slot = 2, Descr = "ip" };
@@ -93,7 +95,7 @@ public class DmsErrorTests : IClassFixture<DmsErrorTests.Pty>
     [Fact]
     public async Task Home_FailedHomeReportsFalse()
     {
-        clsStage stage = new() { Com = new clsCom(new clsComConnect() { ConnectString = pty.Port, comType = ComUtil.eComTypes.RS232 }) };
+        clsStage stage = new() { Com = new clsCom(Link) };
         Assert.True(await stage.Com.Open());
         Task<bool> home = stage.Home(false);
         Assert.Equal("HOME\n", pty.DeviceReadLine());
