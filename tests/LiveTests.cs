@@ -54,6 +54,17 @@ public class LiveTests : IClassFixture<Bench>
     });
 
     [Fact]
+    public void AdminPage_KeepsItsValuesWhileNoPacketArrives() => Win.Run(async f =>
+    {
+        clsDMSlinkControl admin = f.F<clsDMSlinkControl>("G_link_Admin");
+        admin.Init(new clsDMS(), f.F<TabPage>("tabAdmin"));
+        Label temp = f.F<Label>("lblAdmin_temp"), distn = f.F<Label>("lblAdmin_distn");
+        (string, string) shown = (temp.Text, distn.Text);
+        await admin.update_Controls();
+        Assert.Equal(shown, (temp.Text, distn.Text));
+    });
+
+    [Fact]
     public void Display_FollowsTheStageAndTareResetsTheRow() => Connected(async (f, dms) =>
     {
         f.F<Button>("btnMain_Display").PerformClick();
@@ -74,6 +85,12 @@ public class LiveTests : IClassFixture<Bench>
         f.F<CheckBox>("chkGraph_R1").Checked = true;
         Series r1 = f.F<Series[]>("G_serRx")[0];
         await Win.Until(() => r1.Points.Count > 2);
+        // While the row has no new target its history repeats the last one, not an empty sample.
+        int n = dms.lstThistory.Count;
+        dms.Offline = true;
+        await Win.Until(() => dms.lstThistory.Count > n + 2);
+        dms.Offline = false;
+        Assert.DoesNotContain(dms.lstThistory, t => t.temp == 0);
         f.F<Button>("btnGraph_clear").PerformClick();
         Assert.Empty(r1.Points);
         Assert.Empty(dms.lstThistory);

@@ -47,7 +47,12 @@ namespace SelleLin
                 for (int i = 0; i < dmsA.Length; i++)
                 {
                     if (dmsA[i] == null) lastTA[i].Clear();
-                    else lastTA[i] = (await X_util.X_TryPeek(dmsA[i].qTlast.Reader)).Item2;  //qT.History is default;  qT.Last only used to lock down
+                    // Without a new target the row keeps its last one, not an empty sample.
+                    else
+                    {
+                        var x = await X_util.X_TryPeek(dmsA[i].qTlast.Reader);  //qT.History is default;  qT.Last only used to lock down
+                        if (x.Item1) lastTA[i] = x.Item2;
+                    }
                 }
                 //-----------------------------------------------------
 
