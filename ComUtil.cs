@@ -179,33 +179,33 @@ namespace SelleLin
         public static void FindComs_FTDI()
         {
             g_coms=g_coms.FindAll((c) => { return c.comType != eComTypes.FTDI; });
-            FTDI f2ftdi = new FTDI();
-            uint d = 0;
-            f2ftdi.GetNumberOfDevices(ref d);
+            FTDI ftdi = new FTDI();
+            uint devCount = 0;
+            ftdi.GetNumberOfDevices(ref devCount);
             // The list is sized from the count just read; a device plugged in between the two
             // calls is not listed.
-            FTDI.FT_DEVICE_INFO_NODE[] devices = new FTDI.FT_DEVICE_INFO_NODE[d];
-            f2ftdi.GetDeviceList(devices);
+            FTDI.FT_DEVICE_INFO_NODE[] devices = new FTDI.FT_DEVICE_INFO_NODE[devCount];
+            ftdi.GetDeviceList(devices);
             //make sure it is a DMS unit.
-            foreach (FTDI.FT_DEVICE_INFO_NODE x in devices)
+            foreach (FTDI.FT_DEVICE_INFO_NODE dev in devices)
             {
                 // Only devices whose description starts with one of these names are listed.
-                if (x.Description.TrimStart().StartsWith("muDMS")
-                    || x.Description.TrimStart().StartsWith("mu2DMS")
-                    || x.Description.TrimStart().StartsWith("bDMS")
-                    || x.Description.TrimStart().StartsWith("microDMS")
-                    || x.Description.TrimStart().StartsWith("wDMS")
-                    || x.Description.TrimStart().StartsWith("Welralor")
-                    || x.Description.TrimStart().StartsWith("UCM")
-                    || x.Description.TrimStart().StartsWith("wDMS")
+                if (dev.Description.TrimStart().StartsWith("muDMS")
+                    || dev.Description.TrimStart().StartsWith("mu2DMS")
+                    || dev.Description.TrimStart().StartsWith("bDMS")
+                    || dev.Description.TrimStart().StartsWith("microDMS")
+                    || dev.Description.TrimStart().StartsWith("wDMS")
+                    || dev.Description.TrimStart().StartsWith("Welralor")
+                    || dev.Description.TrimStart().StartsWith("UCM")
+                    || dev.Description.TrimStart().StartsWith("wDMS")
                     )
                 {
-                    clsComConnect g = new clsComConnect();
-                    g.Name = "USB: " + x.Description;
-                    g.ShortName = x.Description;
-                    g.ConnectString = x.Description;
-                    g.comType = eComTypes.FTDI;
-                    g_coms.Add(g);
+                    clsComConnect c = new clsComConnect();
+                    c.Name = "USB: " + dev.Description;
+                    c.ShortName = dev.Description;
+                    c.ConnectString = dev.Description;
+                    c.comType = eComTypes.FTDI;
+                    g_coms.Add(c);
                 }
             }
         }

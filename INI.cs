@@ -94,9 +94,9 @@ namespace SelleLin
                 return new clsINIvals();
             }
 
-            var obj1 = System.Text.Json.JsonSerializer.Deserialize<clsINIvals>(json);
-            if (obj1 == null) { MessageBox.Show("error in JSON INI load"); return new clsINIvals(); }
-            return obj1;
+            var vals = System.Text.Json.JsonSerializer.Deserialize<clsINIvals>(json);
+            if (vals == null) { MessageBox.Show("error in JSON INI load"); return new clsINIvals(); }
+            return vals;
         }
 
         public class clsINIvals

@@ -108,8 +108,8 @@ namespace SelleLin
                         int serial = 0;
                         if (rxPacket.Str.StartsWith("getConfig "))
                         {
-                            var Fs = Util.lineSplit(rxPacket.Str);
-                            serial = Util.keyToValInt("serial", Fs);
+                            var fields = Util.lineSplit(rxPacket.Str);
+                            serial = Util.keyToValInt("serial", fields);
                         }
                         if (serial == 0)
                         {
@@ -574,7 +574,7 @@ namespace SelleLin
             uint bytesAvail = 0;
             uint bytesRead = 0;
             byte[] bA = new byte[1];
-            ExpectState a = new ExpectState() { expect = expect, sb = new StringBuilder() };
+            ExpectState state = new ExpectState() { expect = expect, sb = new StringBuilder() };
             if (send != "")
             {
                 await ClearRxDirect();
@@ -591,7 +591,7 @@ namespace SelleLin
                         {
                             int i = await com.BaseStream.ReadAsync(bA, 0, 1);
                             bytesRead = (uint)i;
-                            if (AppendExpect(bA[0], ref a)) { return (true, a.sb.ToString()); }
+                            if (AppendExpect(bA[0], ref state)) { return (true, state.sb.ToString()); }
                         }
                         else
                         {
@@ -607,14 +607,14 @@ namespace SelleLin
                         if (ftstatus == FTDI.FT_STATUS.FT_OK && bytesAvail > 0)
                         {
                             ftstatus = ftdi.Read(bA, 1, ref bytesRead);
-                            if (AppendExpect(bA[0], ref a)) { return (true, a.sb.ToString()); }
+                            if (AppendExpect(bA[0], ref state)) { return (true, state.sb.ToString()); }
                         }
                         await Task.Delay(1);
                     }
                     break;
                 default: return ExpectFail("Expect not supported");
             }
-            return (false, a.sb.ToString());
+            return (false, state.sb.ToString());
         }
 
         /// <summary>
@@ -632,7 +632,7 @@ namespace SelleLin
             uint bytesAvail = 0;
             uint bytesRead = 0;
             byte[] bA = new byte[1];
-            var a = new LineState() { sb = new StringBuilder() };
+            var state = new LineState() { sb = new StringBuilder() };
 
             Stopwatch sw = Stopwatch.StartNew();
             switch (Connect.comType)
@@ -645,7 +645,7 @@ namespace SelleLin
                         {
                             int i = await com.BaseStream.ReadAsync(bA, 0, 1);
                             bytesRead = (uint)i;
-                            if (AppendLine(bA[0], ref a)) { return a.sb.ToString(); }
+                            if (AppendLine(bA[0], ref state)) { return state.sb.ToString(); }
                         }
                         else
                         {
@@ -660,7 +660,7 @@ namespace SelleLin
                         if (ftstatus == FTDI.FT_STATUS.FT_OK && bytesAvail > 0)
                         {
                             ftstatus = ftdi.Read(bA, 1, ref bytesRead);
-                            if (AppendLine(bA[0], ref a)) { return a.sb.ToString(); }
+                            if (AppendLine(bA[0], ref state)) { return state.sb.ToString(); }
                         }
                         await Task.Delay(1);
                     }

@@ -100,21 +100,21 @@ namespace SelleLin
                                                                             //also messing with it...
                                                                             //ForceCalLoad == regather all the calTables
         {
-            // Offline returns status 1, which also empties qTlast through hl.
-            if (Offline) { return await hl(status: 1); }
+            // Offline returns status 1, which also empties qTlast through SyncEnd.
+            if (Offline) { return await SyncEnd(status: 1); }
 
 
             //Open Device
-            if (Com == null) { return await hl("Com=null"); }
-            if (Com.Connect == null) { return await hl("Com.Connect=null"); }
+            if (Com == null) { return await SyncEnd("Com=null"); }
+            if (Com.Connect == null) { return await SyncEnd("Com.Connect=null"); }
             if (Com.Connect.comType == ComUtil.eComTypes.WIFI && Com.Connect.IPdata == null) 
-                return await hl("IP dictionary not setup");
+                return await SyncEnd("IP dictionary not setup");
             
             if (Com.openState != clsCom.E_OpenState.Open)
             {
-                if (!(await Com.Open())) { return await hl("com open failed"); }
+                if (!(await Com.Open())) { return await SyncEnd("com open failed"); }
             }
-            if (Com.openState != clsCom.E_OpenState.Open) { return await hl("Connection closed: " + Com.Connect.Name); }
+            if (Com.openState != clsCom.E_OpenState.Open) { return await SyncEnd("Connection closed: " + Com.Connect.Name); }
 
 
 
@@ -126,10 +126,10 @@ namespace SelleLin
                     // receive buffers around it. Status 1 means no echo.
                     Com.RXclear();
                     TxCLI("stop");
-                    var ab = await TxRxCLI("stop", false);
+                    var echo = await TxRxCLI("stop", false);
                     Com.RXclear();
-                    if(ab.Err) { return await hl(status: 1, ping: true); }
-                    return await hl(status: 0, ping: true);
+                    if(echo.Err) { return await SyncEnd(status: 1, ping: true); }
+                    return await SyncEnd(status: 0, ping: true);
                 }
 
                 if (f == E_SyncFunc.stop) { return await Stop(); }
@@ -145,12 +145,12 @@ namespace SelleLin
             //Check if I need to send a setCal, may need to stop device
             if (CalNew.send && calsInitialized && configInitialized)                          //have a new Cal Table and it's authorized for transmission
             {
-                if (!(await SetCal())) { return await hl("SetCal failed"); }
+                if (!(await SetCal())) { return await SyncEnd("SetCal failed"); }
             }
 
 
             //Check if I need to get Config
-            if (ForceInit || !configInitialized) { if (!(await GetConfig())) { return await hl("GetConfig failed"); } }
+            if (ForceInit || !configInitialized) { if (!(await GetConfig())) { return await SyncEnd("GetConfig failed"); } }
 
 
             //Check if I need to get Cal and if needed stop device
@@ -160,7 +160,7 @@ namespace SelleLin
                 // internally.
                 if (!(await GetCals()))
                 {
-                    if (!(await GetCals())) { return await hl("GetCal failed"); }
+                    if (!(await GetCals())) { return await SyncEnd("GetCal failed"); }
                 }
             }
 
@@ -168,12 +168,12 @@ namespace SelleLin
             //check for reset and reset
             if (tareResetFlag)
             {
-                var x = await X_util.X_TryPeek(qTlast.Reader, 500);
-                if(x.Item1)
+                var peek = await X_util.X_TryPeek(qTlast.Reader, 500);
+                if(peek.Item1)
                 {
                     tareResetFlag = false;
-                    C.tareN.ValW = x.Item2.distnC.ToDbl(clsUOM.E_UOM.mm);
-                    C.tareF.ValW = x.Item2.distfC.ToDbl(clsUOM.E_UOM.mm);
+                    C.tareN.ValW = peek.Item2.distnC.ToDbl(clsUOM.E_UOM.mm);
+                    C.tareF.ValW = peek.Item2.distfC.ToDbl(clsUOM.E_UOM.mm);
                 }
             }
 
@@ -188,7 +188,7 @@ namespace SelleLin
             // changes.
             if (C.configWrPending())
             {
-                if ((await SetConfig()).Err) { return await hl("SetConfig failed"); }
+                if ((await SetConfig()).Err) { return await SyncEnd("SetConfig failed"); }
             }
 
             // In standby no target is read and qTlast is emptied, so readers see no current value.
@@ -196,35 +196,35 @@ namespace SelleLin
             {
                 while (qTlast.Reader.TryRead(out _));
                 await Task.Delay(1);
-                return await hl(status: 0);
+                return await SyncEnd(status: 0);
             }
 
-            if (!(await GetTarget())) { return await hl($"GetTarget failed:sn{C.serial.Val}"); }
+            if (!(await GetTarget())) { return await SyncEnd($"GetTarget failed:sn{C.serial.Val}"); }
 
-            return await hl(status: 0);
+            return await SyncEnd(status: 0);
         }
 
         public async Task<SyncRtn> Stop(bool confirm = true)
         {
-            writeCLIrtn y;
+            writeCLIrtn rtn;
 
             // Without confirm, stop is sent and Err is false whatever the device does. streamOn is
             // cleared either way so the next GetTarget restarts the stream.
-            if (confirm) { y = await TxRxCLI("stop", false); }
+            if (confirm) { rtn = await TxRxCLI("stop", false); }
             else
             {
                 TxCLI("stop");
-                y = new writeCLIrtn(false);
+                rtn = new writeCLIrtn(false);
             }
 
             streamOn = false;
 
-            return new SyncRtn(false) { Err = y.Err };
+            return new SyncRtn(false) { Err = rtn.Err };
         }
 
         /// <summary>
         /// Clears send before sending, so a failed upload is not retried automatically. Any failure
-        /// through hm clears configInitialized and calsInitialized, so the next Sync reloads both
+        /// through SetCalEnd clears configInitialized and calsInitialized, so the next Sync reloads both
         /// from the device.
         /// </summary>
         public async Task<bool> SetCal()
@@ -238,11 +238,11 @@ namespace SelleLin
             //send here;
             if (CalNew == null)
             {
-                return await hm("sendNewCal with null cal object");
+                return await SetCalEnd("sendNewCal with null cal object");
             }
             if (!CalNew.Cal.ValidData(false, C.calTableMax.Val))
             {
-                return await hm("setCal called but CalNew not valid");
+                return await SetCalEnd("setCal called but CalNew not valid");
             }
 
             DMSstate = E_DMSstate.setCal;
@@ -255,7 +255,7 @@ namespace SelleLin
             //setCal 600 -65535 0
             //setCal -1 -1 0
             System.Text.StringBuilder strSet = new();
-            void h(params string[] str) { foreach (string s in str) { strSet.Append(" " + s); } }
+            void AddArgs(params string[] str) { foreach (string s in str) { strSet.Append(" " + s); } }
 
             await TxRxCLI("stop", false);
 
@@ -264,24 +264,24 @@ namespace SelleLin
             var uomCal = CalNew.Cal.Pnts[0].Distance.UOM;
 
             strSet.Append("setCal");
-            if (CalNew.Cal.Channel != 1) { h("channel", CalNew.Cal.Channel.ToString()); }
-            h("calTable", CalNew.Cal.Slot.ToString());
-            h("gain", CalNew.Cal.Gain.ToString());
-            h("uom", clsUOM.UOMenumStr(uomCal));
-            h("descr" + " \"" + CalNew.Cal.Descr + "\"");
+            if (CalNew.Cal.Channel != 1) { AddArgs("channel", CalNew.Cal.Channel.ToString()); }
+            AddArgs("calTable", CalNew.Cal.Slot.ToString());
+            AddArgs("gain", CalNew.Cal.Gain.ToString());
+            AddArgs("uom", clsUOM.UOMenumStr(uomCal));
+            AddArgs("descr" + " \"" + CalNew.Cal.Descr + "\"");
             var pnts = CalNew.Cal.Pnts;
 
             //set all pnts at once
             if (C.IP.Avail)
             {
-                h("points \"");
-                for (int i = 0; i < pnts.Count; i++) { h(pnts[i].Distance.ToDbl(uomCal).ToString("0.######"), pnts[i].signal.ToString("0.######"), pnts[i].snr.ToString()); }
+                AddArgs("points \"");
+                for (int i = 0; i < pnts.Count; i++) { AddArgs(pnts[i].Distance.ToDbl(uomCal).ToString("0.######"), pnts[i].signal.ToString("0.######"), pnts[i].snr.ToString()); }
                 strSet.Append("\"");
-                if ((await TxRxCLI(strSet.ToString(), false)).Err) { return (await hm("strSet error on TxRx")); }
+                if ((await TxRxCLI(strSet.ToString(), false)).Err) { return (await SetCalEnd("strSet error on TxRx")); }
             }
             else
             {
-                if ((await TxRxCLI(strSet.ToString())).Err) { return (await hm("strSet error on TxRx")); }  //start the sequence
+                if ((await TxRxCLI(strSet.ToString())).Err) { return (await SetCalEnd("strSet error on TxRx")); }  //start the sequence
 
                 for (int i = 0; i < pnts.Count; i++)  //set all pnts one by one
                 {
@@ -290,13 +290,13 @@ namespace SelleLin
                 }
                 await TxRxCLI("setCal",true);
                 Com.WriteLn("-1 -1 0");
-                if ((await TxRxCLI("setCal", true)).Err) { return (await hm("final setCal line failed")); }
+                if ((await TxRxCLI("setCal", true)).Err) { return (await SetCalEnd("final setCal line failed")); }
             }
             
 
-            // Success also goes through hm, so config and tables are re-read on the next Sync and
+            // Success also goes through SetCalEnd, so config and tables are re-read on the next Sync and
             // the uploaded table is loaded back from the device.
-            return await hm(rtn: true);
+            return await SetCalEnd(rtn: true);
         }
 
         public int RxCLI_cnt()
@@ -315,7 +315,7 @@ namespace SelleLin
             int count = 0;
             Stopwatch sw;
 
-            void h(string s)
+            void AddLine(string s)
             {
                 if (s==null) { return; }
                 if (s == "") { return; }
@@ -347,7 +347,7 @@ namespace SelleLin
                 
                 for (int i = 0; i < cnt; i++)
                 {
-                    if (Com.Connect.IPdata.WiFiRxCh.Reader.TryRead(out var pac)) { h(pac.Str); }
+                    if (Com.Connect.IPdata.WiFiRxCh.Reader.TryRead(out var packet)) { AddLine(packet.Str); }
                 }
             }
             else  //for USB get the last serial received
@@ -374,7 +374,7 @@ namespace SelleLin
 
                 for(int i = 0; i < cnt; i++) 
                 {
-                    if(Com.qRX.Reader.TryRead(out string xx)) { h(xx); }
+                    if(Com.qRX.Reader.TryRead(out string line)) { AddLine(line); }
                 }
             }
 
@@ -481,23 +481,23 @@ namespace SelleLin
         {
             DMSstate = E_DMSstate.getCal;
 
-            // Tables are cleared before reloading, so a failed load leaves none. ho also sets
+            // Tables are cleared before reloading, so a failed load leaves none. GetCalsFail also sets
             // calsReloaded_ so the next result reports the change.
             CalTables.Clear();
             List<clsCalPnt> pnts = new List<clsCalPnt>();  //temporarily may contain the points and such
 
-            List<int> lstC = new List<int>();
+            List<int> lstSlots = new List<int>();
             await Stop();
 
             if (C.calTableAvail.Avail)
             {
                 // calTableAvail lists the slots to read; otherwise slots 1 to calTableMax are
                 // read. A non-numeric entry throws here.
-                foreach (string s in lineSplit(C.calTableAvail.Val)) { lstC.Add(int.Parse(s)); }
+                foreach (string s in lineSplit(C.calTableAvail.Val)) { lstSlots.Add(int.Parse(s)); }
             }
             else
             {
-                for (int i = 1; i <= C.calTableMax.Val; i++) { lstC.Add(i); }
+                for (int i = 1; i <= C.calTableMax.Val; i++) { lstSlots.Add(i); }
             }
 
             
@@ -508,15 +508,15 @@ namespace SelleLin
             while (attempts-- > 0)
             {
                 ok = true;
-                foreach (int ai in lstC)
+                foreach (int slot in lstSlots)
                 {
-                    if ((await hp(ai)) != 0) { ok = false; await Stop(); break; }
+                    if ((await GetCal(slot)) != 0) { ok = false; await Stop(); break; }
                 }
 
                 if(ok) break;
             }
 
-            if (!ok) { return ho("Error: Cal table load"); }
+            if (!ok) { return GetCalsFail("Error: Cal table load"); }
 
             calsInitialized = true;
             calsReloaded_ = true;
@@ -597,8 +597,8 @@ namespace SelleLin
             }
 
 
-            List<string> cxC = C.strBldSetCmd();
-            foreach (string s in cxC)
+            List<string> setCmds = C.strBldSetCmd();
+            foreach (string s in setCmds)
             {
                 await TxRxCLI(s);
             }
@@ -686,16 +686,16 @@ namespace SelleLin
             CalTables.TryGetValue(C.calTable.Val, out var calT);            
             for (int i = 0; i < targetL.Count; i++)
             {
-                var b = targetL[i];
-                sigToDist(ref b, calT);
+                var target = targetL[i];
+                sigToDist(ref target, calT);
 
                 // Tare is subtracted in mm from the converted distance. A near distance of 250mm
                 // with tareN 20 gives 230mm. Without a table the distances are those from
                 // ListStrToT.
-                b.tareN = new clsUOM.DistUOM(b.distnC.ToDbl(clsUOM.E_UOM.mm) - C.tareN.Val, clsUOM.E_UOM.mm);
-                b.tareF = new clsUOM.DistUOM(b.distfC.ToDbl(clsUOM.E_UOM.mm) - C.tareF.Val, clsUOM.E_UOM.mm);
-                qT.Writer.TryWrite(b);
-                targetL[i] = b;
+                target.tareN = new clsUOM.DistUOM(target.distnC.ToDbl(clsUOM.E_UOM.mm) - C.tareN.Val, clsUOM.E_UOM.mm);
+                target.tareF = new clsUOM.DistUOM(target.distfC.ToDbl(clsUOM.E_UOM.mm) - C.tareF.Val, clsUOM.E_UOM.mm);
+                qT.Writer.TryWrite(target);
+                targetL[i] = target;
             }
 
 
@@ -733,9 +733,9 @@ namespace SelleLin
                 if (CalTables.TryGetValue(i, out var b)) { cmb.Items.Add(b); }
                 else
                 {
-                    clsCalTable tb = new clsCalTable();
-                    tb.Slot = i;
-                    cmb.Items.Add (tb);
+                    clsCalTable empty = new clsCalTable();
+                    empty.Slot = i;
+                    cmb.Items.Add (empty);
                 }
             }
 
@@ -756,13 +756,11 @@ namespace SelleLin
             // of range.
             for (int i = 0; i < pnts.Count - 1; i++)
             {
-                double b = dist.ToDbl(clsUOM.E_UOM.mm);
-                var a = pnts[i];
-                double b1 = a.Distance.ToDbl(clsUOM.E_UOM.mm);
-                a = pnts[i + 1];
-                double b2 = a.Distance.ToDbl(clsUOM.E_UOM.mm);
+                double distMm = dist.ToDbl(clsUOM.E_UOM.mm);
+                double dist1 = pnts[i].Distance.ToDbl(clsUOM.E_UOM.mm);
+                double dist2 = pnts[i + 1].Distance.ToDbl(clsUOM.E_UOM.mm);
 
-                if (InRange(b, b1, b2))
+                if (InRange(distMm, dist1, dist2))
                 {
                     sig = pnts[i].signal + (dist - pnts[i].Distance).ToDbl(clsUOM.E_UOM.mm) * (pnts[i + 1].signal - pnts[i].signal) / (pnts[i + 1].Distance - pnts[i].Distance).ToDbl(clsUOM.E_UOM.mm);
                     break;
@@ -775,7 +773,7 @@ namespace SelleLin
         {                                                             //processes the raw target, lookups the distance, returns true if success
                                                                       //always returns false if the sample is out of the calTable; ref - Target is updated
             bool useSNR = ((C.RCDcode.Val != "D") && (C.RCDcode.Val != "d"));  //SNR interpolation not allowed in D or d operation modes or tuning
-            int bb = C.gain.Val;                                               //not used on this device
+            int gain = C.gain.Val;                                               //not used on this device
 
             if (calTable == null) { return false; }
             if (calTable.Pnts == null) { return false; }
@@ -808,8 +806,7 @@ namespace SelleLin
                         snrMax = pnts[i].snr + (target.signal - pnts[i].signal) * (((double)pnts[i + 1].snr - (double)pnts[i].snr) / (pnts[i + 1].signal - pnts[i].signal));
                         if(useSNR)
                         {
-                            var snrp = target.snr * 100 / snrMax;
-                            if (useSNR) { target.snrp = snrp; }
+                            target.snrp = target.snr * 100 / snrMax;
                         }
                     }
                     else   //low range of signal values -> lower distance; note this range does not have a SNR parameter...
@@ -826,7 +823,7 @@ namespace SelleLin
 
 
         //async helper
-        async Task<SyncRtn> hl(string str = "", int status = -1, bool ping = false)
+        async Task<SyncRtn> SyncEnd(string str = "", int status = -1, bool ping = false)
         {
             //we get here basically when there is an error and state should be reset
             SyncRtn rtn = new SyncRtn(false);
@@ -843,11 +840,11 @@ namespace SelleLin
             if (ping) { while (qTlast.Reader.TryRead(out _)); }
 
             // CalsReloaded is reported once per reload, then cleared.
-            bool t = false; if (calsReloaded_ && calsInitialized) { t = true; calsReloaded_ = false; }
+            bool reloaded = false; if (calsReloaded_ && calsInitialized) { reloaded = true; calsReloaded_ = false; }
 
             rtn.Err = false; if (status != 0) { rtn.Err = true; }
             rtn.Status = status;
-            rtn.CalsReloaded = t;
+            rtn.CalsReloaded = reloaded;
 
             // SyncCnt counts every Sync return, including errors, and is incremented atomically.
             Interlocked.Increment(ref SyncCnt);
@@ -855,7 +852,7 @@ namespace SelleLin
         }
 
         //async cal helper
-        async Task<bool> hm(string msg = "", bool rtn = false)
+        async Task<bool> SetCalEnd(string msg = "", bool rtn = false)
         {
             if (msg != "") { System.Windows.Forms.MessageBox.Show(msg); }
             await Task.Delay(1);
@@ -866,7 +863,7 @@ namespace SelleLin
         }
         
         //GetCal helpers
-        bool ho(string msg = "", bool rtn = false)
+        bool GetCalsFail(string msg = "", bool rtn = false)
         {
             CalTables.Clear();
             calsInitialized = false;
@@ -874,9 +871,9 @@ namespace SelleLin
             if (msg != "") { System.Windows.Forms.MessageBox.Show(msg); }
             return rtn;
         }
-        async Task<int> hp(int cali)
+        async Task<int> GetCal(int slot)
         {
-            var lstCLI = await TxRxCLI("getCal calTable " + cali.ToString());
+            var lstCLI = await TxRxCLI("getCal calTable " + slot.ToString());
             if (lstCLI.Err) { return 1; }
 
             int rtn = LstToCalTble(lstCLI.lstCLI, C.uom.Val, out clsCalTable cal, 1);

@@ -132,9 +132,9 @@ namespace SelleLin
                 {
                     // Waits up to 500 for the newest packet without taking it from the queue, so
                     // other readers still see it; without one the labels keep what they show.
-                    var x = await dms.qTlast.Reader.X_TryPeek(500);
-                    if (!x.Item1) { return false; }
-                    t = x.Item2;
+                    var peek = await dms.qTlast.Reader.X_TryPeek(500);
+                    if (!peek.Item1) { return false; }
+                    t = peek.Item2;
                 }
                 // Distances and tares below are formatted in the device's current unit, read once
                 // so all of them match.

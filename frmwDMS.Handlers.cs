@@ -7,7 +7,7 @@ using System.Windows.Forms;
 
 namespace SelleLin {
   public partial class frmwDMS : Form {
-    int dmsClose_Handler([Optional] [DefaultParameterValue("")] string msg, [Optional] [DefaultParameterValue(-1)] int rtn, ref c ctx) {
+    int dmsClose_Handler([Optional] [DefaultParameterValue("")] string msg, [Optional] [DefaultParameterValue(-1)] int rtn, ref clsDmsCloseCtx ctx) {
       if (msg != "") {
         MessageBox.Show(msg);
       }
@@ -16,7 +16,7 @@ namespace SelleLin {
       return rtn;
     }
 
-    int wifiDisconnect_Handler([Optional] [DefaultParameterValue("")] string msg, [Optional] [DefaultParameterValue(-1)] int rtn, ref d ctx) {
+    int wifiDisconnect_Handler([Optional] [DefaultParameterValue("")] string msg, [Optional] [DefaultParameterValue(-1)] int rtn, ref clsWifiDisconnectCtx ctx) {
       if (msg != "") {
         MessageBox.Show(msg);
       }

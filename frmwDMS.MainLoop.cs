@@ -12,7 +12,7 @@ namespace SelleLin
             for (int i = 1; i < btnMainA.Length; i++) { btnMainA[i].Enabled = true; }//All pages
 
             int iMain = 0;
-            Task<int> an(string msg = "", int rtn = -1) => btnAdmin_AllBurnIn_Stop_Handler(btn, msg, rtn);
+            Task<int> endMain(string msg = "", int rtn = -1) => btnAdmin_AllBurnIn_Stop_Handler(btn, msg, rtn);
 
             X_tagBtn.X_BackColor(btn, Util.Colors.Green);
             int lastRow = -1;
@@ -50,8 +50,8 @@ namespace SelleLin
                     // Without a new target the row keeps its last one, not an empty sample.
                     else
                     {
-                        var x = await X_util.X_TryPeek(dmsA[i].qTlast.Reader);  //qT.History is default;  qT.Last only used to lock down
-                        if (x.Item1) lastTA[i] = x.Item2;
+                        var peek = await X_util.X_TryPeek(dmsA[i].qTlast.Reader);  //qT.History is default;  qT.Last only used to lock down
+                        if (peek.Item1) lastTA[i] = peek.Item2;
                     }
                 }
                 //-----------------------------------------------------
@@ -72,9 +72,9 @@ namespace SelleLin
                 }
                 // The loop ends with -1 when every slot in the group is null, and it is checked on
                 // every pass.
-                if (!bAnyA) { return await an("sensor group is null", -1); }
+                if (!bAnyA) { return await endMain("sensor group is null", -1); }
 
-                if (!bConnectedA) { return await an("sensor group connection lost", -1); }
+                if (!bConnectedA) { return await endMain("sensor group connection lost", -1); }
                 //-----------------------------------------------------------
 
                 //save data to file
@@ -104,7 +104,7 @@ namespace SelleLin
                 if (bDisplayChange)
                 {
                     int iCnt = 0;
-                    foreach (clsDMS q in dmsA) { if (q != null) iCnt += q.qT.Reader.Count; }
+                    foreach (clsDMS dms in dmsA) { if (dms != null) iCnt += dms.qT.Reader.Count; }
                     double secs = sw_samples.ElapsedMilliseconds / 1000.0;
                     // The read counter wraps at 100. The samples-per-second figure divides the
                     // current queue counts by the time since the loop started, so 500 queued
@@ -170,28 +170,28 @@ namespace SelleLin
                     {
                         //transfer calcheck window calvalues to testcheck[lastRow].currentCal
                         //this will transfer when tareN received
-                        clsDMS d = dmsA[lastRow];
+                        clsDMS dms = dmsA[lastRow];
                         // The result of TryGetValue is not checked; if the key is missing, cal is
                         // null and the next line throws.
-                        bool b = d.CalTables.TryGetValue(d.C.calTable.Val, out clsCalTable cal);
+                        dms.CalTables.TryGetValue(dms.C.calTable.Val, out clsCalTable cal);
 
                         cal.Descr = txtFcal_Descr.Text;
                         // Slot numbers start at 1, so combo index 0 becomes slot 1.
                         cal.Slot = cmbFcal_calsDisplay.SelectedIndex + 1;
-                        d.CalNew.Cal = cal;  //update CalNew
+                        dms.CalNew.Cal = cal;  //update CalNew
                         // Setting send only marks the table; it goes out when the next tare of the
                         // new weight arrives.
-                        d.CalNew.send = true; //send on TARE of new weight
+                        dms.CalNew.send = true; //send on TARE of new weight
                     }
 
                     if (X_tagBtn.X_Clicked(btnFcal_Send, true))
                     {
                         // Send reuses the table already in CalNew and only replaces its
                         // description and slot.
-                        clsDMS.clsCalNew cn = dmsA[lastRow].CalNew;
-                        cn.Cal.Descr = txtFcal_Descr.Text;
-                        cn.Cal.Slot = cmbFcal_calsDisplay.SelectedIndex + 1;
-                        cn.send = true;
+                        clsDMS.clsCalNew calNew = dmsA[lastRow].CalNew;
+                        calNew.Cal.Descr = txtFcal_Descr.Text;
+                        calNew.Cal.Slot = cmbFcal_calsDisplay.SelectedIndex + 1;
+                        calNew.send = true;
                     }
                 }
 
@@ -292,7 +292,7 @@ namespace SelleLin
             if (X_tagBtn.X_Canceled(btn, true)) txtLog.AppendText($"main canceled\r\n");
             else txtLog.AppendText($"main exit--not canceled\r\n");
             // A normal cancel returns 0; the error exits inside the loop return -1.
-            return await an("", 0);
+            return await endMain("", 0);
         }
         #endregion
 

@@ -23,9 +23,9 @@ namespace SelleLin
 
             // Serials can only be matched to IP addresses while the WiFi scan loop is running, so
             // connecting is refused otherwise.
-            if ( clsCom.WifiLoopState != E_loopState.run )                      { return await ap("WiFi Scan not running",  -1); }
+            if ( clsCom.WifiLoopState != E_loopState.run )                      { return await endStart("WiFi Scan not running",  -1); }
 
-            Task<int> ap(string msg = "", int rtn = -1) => btnAdmin_AllBurnIn_Start_Handler(btn, msg, rtn);
+            Task<int> endStart(string msg = "", int rtn = -1) => btnAdmin_AllBurnIn_Start_Handler(btn, msg, rtn);
 
             TextBox[]     textA = {txtWifi_SnR1,txtWifi_SnR2,txtWifi_SnR3,txtWifi_SnR4};
 
@@ -44,15 +44,15 @@ namespace SelleLin
                                                // and any subset of the four boxes may be blank.
                                                if (dmsA[i]?.Com.Connect.IPdata == default) dmsA[i] = null;  
                                              
-                                             } if ( dmsA.All(e => e == default) )  { return await ap("no WiFi sensors found",  -1); }
+                                             } if ( dmsA.All(e => e == default) )  { return await endStart("no WiFi sensors found",  -1); }
 
             //-------------------------------------------
 
-            clsDMS.SyncRtn[]  A =  await  SyncA(dmsA,  E_SyncFunc.sync);
+            clsDMS.SyncRtn[]  syncRtn =  await  SyncA(dmsA,  E_SyncFunc.sync);
 
             // A single sensor that fails the all-command test stops the whole connect, even if the
             // others passed.
-            for (int i=0; i<dmsA.Length; i++) if(dmsA[i] != null) if (A[i].Status != 0) {  return await ap("Module connect failed (init)",  -1); }
+            for (int i=0; i<dmsA.Length; i++) if(dmsA[i] != null) if (syncRtn[i].Status != 0) {  return await endStart("Module connect failed (init)",  -1); }
 
             //--------------------------------------------------------
         
@@ -70,7 +70,7 @@ namespace SelleLin
         
             // mainLoop is awaited here, so this handler stays active until the live loop ends, and
             // its return value is passed on.
-            btnMain_Display.PerformClick();       int  dlpRtn = await mainLoop("WiFi", btn);      return await ap("",  dlpRtn);
+            btnMain_Display.PerformClick();       int  mainRtn = await mainLoop("WiFi", btn);      return await endStart("",  mainRtn);
         
         }
         //---------------------------------------------
@@ -80,11 +80,11 @@ namespace SelleLin
             // Returns 1 when the button already shows an operation in progress, so a second press
             // does not start a second calibration.
             if ( X_tagBtn.X_InProg(btn) )  return 1;   FcalInProg = true;  clsStage   stage = new ();
-            Task<int> at(string msg = "", int rtn = 0) => btnSensorFcal_Handler(dmsIndex, stage, btn, msg, rtn);   Task<clsT> ar(int cnt) => getSensorSampleAsync(dmsIndex, cnt);
+            Task<int> endFcal(string msg = "", int rtn = 0) => btnSensorFcal_Handler(dmsIndex, stage, btn, msg, rtn);   Task<clsT> getSample(int cnt) => getSensorSampleAsync(dmsIndex, cnt);
             //------------------
-            if (dmsA[dmsIndex]  is not {Com.openState : clsCom.E_OpenState.Open } ) {  return await at("Open DMS first"); } btn.X_BackColor(Colors.Yellow);
+            if (dmsA[dmsIndex]  is not {Com.openState : clsCom.E_OpenState.Open } ) {  return await endFcal("Open DMS first"); } btn.X_BackColor(Colors.Yellow);
 
-            if ( ! await   stage.Init(cmbFcal_stage) )  {  return await at("Stage not found"); }
+            if ( ! await   stage.Init(cmbFcal_stage) )  {  return await endFcal("Stage not found"); }
 
             chtFCal.X_getTagCht().DisplayCal(dmsA[dmsIndex], cmbFcal_calsDisplay);
             //-------------------------------------
@@ -99,13 +99,13 @@ namespace SelleLin
                                 
             // An empty distance list means the near and far range inputs could not be turned into
             // points, so calibration stops before the stage moves.
-            if (calNew.lstDist.Count == default) { return await at("check cal table values"); }   calNew.lstConfirmErr = [];
+            if (calNew.lstDist.Count == default) { return await endFcal("check cal table values"); }   calNew.lstConfirmErr = [];
             
             //--------------------------
             
-            if ( ! await stage.Home(true) )  { return await at(); }
+            if ( ! await stage.Home(true) )  { return await endFcal(); }
             
-            if (MessageBox.Show("Start Cal","", MessageBoxButtons.OKCancel) == DialogResult.Cancel) { return await at(); }
+            if (MessageBox.Show("Start Cal","", MessageBoxButtons.OKCancel) == DialogResult.Cancel) { return await endFcal(); }
 
             // The target slot is read here, before the sweep starts, and is written to the new
             // table only after the sweep and normalisation are done.
@@ -117,7 +117,7 @@ namespace SelleLin
             
             //----------------------
             
-            for (int i = 0;  i < calNew.lstDist.Count; i++)  {  if ( btn.X_Canceled(true) )    { return await at(); }
+            for (int i = 0;  i < calNew.lstDist.Count; i++)  {  if ( btn.X_Canceled(true) )    { return await endFcal(); }
 
                                                                 await stage.GotoDist(calNew.lstDist[i]);
 
@@ -125,7 +125,7 @@ namespace SelleLin
                                                                 // is turned into milliseconds, e.g. 0.5 gives 500.
                                                                 await Task.Delay((int)(txtFcal_delay.X_toDbl() * 1000));
 
-                                                                var T = await ar(3);    T  = T!;
+                                                                var sample = await getSample(3);
 
                                                                 // The recorded distance is the position the stage
                                                                 // reports after settling, not the entry in lstDist.
@@ -133,7 +133,7 @@ namespace SelleLin
                                                                 
                                                                 clsCalPnt       calPnt  = new();               calPnt.Distance = dist;
 
-                                                                calPnt.signal  = T.signal;  calPnt.snr = T.snr;  
+                                                                calPnt.signal  = sample.signal;  calPnt.snr = sample.snr;  
 
                                                                 calNew.Cal.AddPnt(calPnt);
 
@@ -148,8 +148,8 @@ namespace SelleLin
                                                                 txtFcal_status.Text =   $"pnt:{i} lstd:{ calNew.lstDist[i].Scalar.X_toStr(8)}" 
                                                                     
                                                                                         + $" dist:{ calPnt.Distance.Scalar.X_toStr(8)}"
-                                                                                            + $" sig:{ T.signal.X_toStr(8)}" 
-                                                                                                + $" snr:{T.snr}" + $" temp:{T.temp}";
+                                                                                            + $" sig:{ sample.signal.X_toStr(8)}" 
+                                                                                                + $" snr:{sample.snr}" + $" temp:{sample.temp}";
 
                 chtFCal.X_getTagCht().DisplayCal(calNew.Cal,  uom);
                     
@@ -167,7 +167,7 @@ namespace SelleLin
 
                                                                     if (scale > 0) dmsA[dmsIndex].C.Dpeak.ValW = scale;
                                                         }
-                                    if (scale == 0) { return await at("Dpeak error"); }
+                                    if (scale == 0) { return await endFcal("Dpeak error"); }
                                     // Without auto peak, the divisor is the stored Dpeak as read;
                                     // with auto peak it is the largest recorded signal, so the
                                     // strongest point becomes 1.0, e.g. signals 0.2, 0.8 and 1.6
@@ -195,13 +195,13 @@ namespace SelleLin
             
             for (int i = 0;  i < calNew.lstDist.Count; i++)  {  
 
-                                                                if ( btn.X_Canceled(true) )  { return await at("",1); }   
+                                                                if ( btn.X_Canceled(true) )  { return await endFcal("",1); }   
                                                                     
-                                                                if (!await stage.GotoDist(calNew.lstDist[i]))  { return await at("stage failed",1); }
+                                                                if (!await stage.GotoDist(calNew.lstDist[i]))  { return await endFcal("stage failed",1); }
                                                                                                                                         
                                                                 await Task.Delay((int)(txtFcal_delay.X_toDbl() * 1000));
 
-                                                                clsT  temp = await ar(3);    temp  = temp!; 
+                                                                clsT  temp = await getSample(3);
                                                                                                 
                                                                 // The stage position is read back, not taken from
                                                                 // the requested distance, so both the table and the
@@ -242,7 +242,7 @@ namespace SelleLin
             }
             //---------------   
             
-            return await at();
+            return await endFcal();
             
         }   //   private async Task<int>  FcalStart_Click() 
         //---------------------------------------

@@ -27,9 +27,9 @@ namespace SelleLin
         bool WiFiRescan;
 
         /// <summary>What dmsClose_Handler needs of the USB connect.</summary>
-        struct c { public int dmsIndex; public Button btn; }
+        struct clsDmsCloseCtx { public int dmsIndex; public Button btn; }
         /// <summary>What wifiDisconnect_Handler needs of the WiFi scan.</summary>
-        struct d { public Button btn; }
+        struct clsWifiDisconnectCtx { public Button btn; }
 
         /// <summary>Calibration range presets per sensor model: near range and points, far range and points.</summary>
         static readonly (string model, string near, int nearCnt, string far, int farCnt)[] FcalModels =
@@ -183,7 +183,7 @@ namespace SelleLin
         {
             Button btn = btnAdmin_UsbConnect;
             if (X_tagBtn.X_InProg(btn)) { return; }
-            c ctx = new c() { dmsIndex = 0, btn = btn };
+            clsDmsCloseCtx ctx = new clsDmsCloseCtx() { dmsIndex = 0, btn = btn };
             btn.X_BackColor(Util.Colors.Yellow);
             btnWiFi_Scan.Enabled = false;
             if (ComUtil.cmbRead(cmbAdmin_com) == null) { btnWiFi_Scan.Enabled = true; dmsClose_Handler("", -1, ref ctx); return; }
@@ -217,7 +217,7 @@ namespace SelleLin
             bool rescan = WiFiRescan, running = X_tagBtn.X_InProg(btn);
             WiFiRescan = false;
             if (running && !rescan) { clsCom.WifiLoopState = Util.E_loopState.off; return; }
-            d ctx = new d() { btn = btn };
+            clsWifiDisconnectCtx ctx = new clsWifiDisconnectCtx() { btn = btn };
             btn.X_BackColor(Util.Colors.Green);
             btn.Text = "Scanning\r\n(Press to Stop)";
             // The press that ends a WiFi connect (btnAdmin_AllBurnIn_Start_Handler) finds the loop running: it scans on,
